@@ -1,0 +1,200 @@
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using GameDataEditor;
+
+
+
+public class UIInviteListMgr : MonoBehaviour
+{
+    private GlobalMgr m_global = null;
+    public UIScrollList m_list = null;
+
+    private int m_curPage = 0;
+
+    private UserInfo m_myInfo = null;
+    private ClientMgr m_client = null;
+
+    private Transform m_layerProfile = null;
+
+    private UserInfo m_actionUser = null;
+    private int m_actionType = 0;
+
+    private bool m_editMode = false;
+
+    private GameObject m_prefCell = null;
+    private GameObject m_prefMoreCell = null;
+
+    public PackedSprite m_noData = null;
+
+    public PackedSprite m_noData_txt = null;
+
+    UIFriendListCellList m_cellList = new UIFriendListCellList();
+    
+    // Use this for initialization
+	private void Init() 
+    {
+        m_global = GlobalMgr.instance;
+        m_myInfo = m_global.m_myInfo;
+        m_client = m_global.GetClientMgr();
+
+        m_cellList.Clear();
+
+        m_list.ClearList(true);
+        m_curPage = 0;
+	}
+	
+    // 보낸 초대 목록 페이지를 보여줌.
+    public void Show(Transform profileLayer)
+    {
+        Init();
+
+        m_layerProfile = profileLayer;
+
+        m_list.ClearList(true);
+
+        Tools.ShowPopupLoading(transform, -10f);
+        m_client.GetInviteList(OnfriendList);
+    }
+
+    public void OnfriendList(bool bSuccess, string strError)
+    {
+        Tools.ClosePopupLoading();
+
+        string strMsg = null;
+
+        if (bSuccess == true)
+        {
+            m_noData.Hide(!(m_global.m_inviteList.GetCount() == 0));
+            m_noData_txt.Hide(!(m_global.m_inviteList.GetCount() == 0));
+            StartCoroutine(coSetList());
+        }
+        else
+        {
+            if( strError == (-1042).ToString() )
+            {
+                m_noData.Hide(true);
+                m_noData_txt.Hide(true);
+
+                strMsg = Tools.GetErrorMsg(strError);
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, null, transform, -10f);
+            }
+        }
+    }
+
+    public void OnMorePage()
+    {
+        m_curPage++;
+        StartCoroutine(coSetList());
+    }
+
+    IEnumerator coSetList()
+    {
+        Tools.ShowPopupLoading(transform, -10f);
+
+        if (m_prefCell == null)
+        {
+            m_prefCell = Resources.Load("Friend/pref/prefUIFriendListCell") as GameObject;
+        }
+
+        m_editMode = false;
+
+        FriendList list = m_global.m_inviteList;
+        list.SortByDateDesc();
+        
+        int friendCount = list.GetCount();
+
+        bool bLastPage = false;
+
+        int startIndex = m_curPage * 20;
+        int endIndex = (m_curPage + 1) * 20;
+
+        if (endIndex >= friendCount)
+        {
+            bLastPage = true;
+            endIndex = friendCount;
+        }
+
+        if (startIndex != 0)
+        {
+            m_list.RemoveItem(startIndex, true);
+        }
+
+        if (startIndex < friendCount)
+        {
+            for (int seq = startIndex; seq < endIndex; seq++)
+            {
+                UserInfo user = list.GetAt(seq);
+
+                UIListItem item = m_list.CreateItem(m_prefCell) as UIListItem;
+                UIFriendListCell cell = item.GetComponent<UIFriendListCell>();
+
+                // 초대 취소 버튼
+                cell.Set(user, 4, new UIFriendListCell.OnClick(OnCancelInvite), m_layerProfile);
+
+                m_cellList.Add(cell);
+
+                if (seq % 3 == 0)
+                {
+                    yield return new WaitForSeconds(0.01f);
+                }
+            }
+        }
+
+        if (bLastPage == false)
+        {
+            if (m_prefMoreCell == null)
+            {
+                m_prefMoreCell = Resources.Load("Friend/pref/prefUIFriendListMoreCell") as GameObject;
+            }
+
+            UIListItem item = m_list.CreateItem(m_prefMoreCell) as UIListItem;
+
+            UIFriendListMoreCell cell = item.GetComponent<UIFriendListMoreCell>();
+            cell.SetDel(new UIFriendListMoreCell.delOnClick(OnMorePage));
+        }
+
+        Tools.ClosePopupLoading();
+    }
+
+    public void OnCancelInvite(int type, UserInfo user)
+    {
+        m_actionUser = user;
+        m_actionType = type;
+
+        Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(1100000), OnReply, transform, -10f);
+    }
+
+    public void OnReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)
+    {
+        switch (answer)
+        {
+            case UICommonPopupSmall.POPUP_ANSWER_TYPE.PAT_YES:         // YES
+                Tools.ShowPopupLoading(transform, -10f);
+                m_client.DoUpdateInvite(m_actionUser.m_no, m_actionType, OnUpdateResult);
+                break;
+
+            case UICommonPopupSmall.POPUP_ANSWER_TYPE.PAT_NO: 
+                break;
+        }
+    }
+
+    public void OnUpdateResult(bool bSuccess, string strError)
+    {
+        Tools.ClosePopupLoading();
+
+        Show(m_layerProfile);
+    }
+
+    public void OnEditMode()
+    {
+        m_editMode = !m_editMode;
+
+        for (int a = 0; a < m_cellList.GetCount(); a++)
+        {
+            m_cellList.GetAt(a).OnEditMode(m_editMode);
+        }
+    }
+}

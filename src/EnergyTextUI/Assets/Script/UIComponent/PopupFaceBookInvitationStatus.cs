@@ -1,0 +1,104 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class FaceBookInviteAchievement
+{
+	public static readonly int[] ACHIEVE_STANDARD = {5, 10, 20, 30, 50};
+	public const int MAX_ACHIEVEMEXT = 5;
+	
+	public static int CheckAchieveCount(int count)
+	{
+		for(int i = (MAX_ACHIEVEMEXT - 1); i >= 0; i--)
+		{
+			if(ACHIEVE_STANDARD[i] <= count)
+			{
+				return i + 1;
+			}
+		}
+		return 0;
+	}
+}
+
+public class PopupFaceBookInvitationStatus : UIPopup
+{
+	public GameObject m_goPopup;
+	public UIButton m_btnX;
+	public SpriteText m_txtCount;
+	public PackedSprite[] m_stamp = new PackedSprite[FaceBookInviteAchievement.MAX_ACHIEVEMEXT]; 
+	
+	GlobalMgr 	m_global;
+	ClientMgr 	m_client;
+	
+	int			m_achieveCount;
+	bool		m_bNeedbShowSmsPopup;
+	
+	public void ShowPopup_Invitation(Transform transParent, float zPos, bool bShowSmsPopup)
+	{
+		m_global = GlobalMgr.instance;
+		m_client = m_global.GetClientMgr();
+
+		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_POPUP_OPEN);
+		
+		m_bNeedbShowSmsPopup = bShowSmsPopup;
+		
+		transform.position = new Vector3(0f, 0f, transParent.position.z + zPos);
+		m_global.AddPopup(this);
+		m_goPopup.animation.Play("PopupAppearVertical");
+
+		
+		m_txtCount.Text = m_global.m_myCharInfo.m_FaceBookInviteTotalCount.ToString();
+		
+		for(int i=0; i<FaceBookInviteAchievement.MAX_ACHIEVEMEXT; ++i)
+		{
+			m_stamp[i].Hide(true);
+		}
+		
+		StartCoroutine(coShowStamp());
+	}
+	
+	IEnumerator coShowStamp()
+	{
+		yield return new WaitForSeconds(0.3f);
+		
+		for(int seq=0; seq<m_achieveCount; ++seq)
+		{
+			m_stamp[seq].Hide(false);
+			m_stamp[seq].animation.Play("Appear4Way");
+			yield return new WaitForSeconds(0.3f);
+		}
+		
+		m_btnX.scriptWithMethodToInvoke = this;
+		m_btnX.methodToInvoke = "ClosePopup";
+		
+		yield return null;
+	}
+	
+	public void ClosePopup()
+	{
+		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
+		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_POPUP_CLOSE);
+		m_global.PopPopup();
+		StartCoroutine(coClosePopup());
+	}
+	
+	IEnumerator coClosePopup()
+	{
+		m_goPopup.animation.Play("PopupDisappearVertical");
+		yield return new WaitForSeconds(0.5f);
+		
+		if(m_bNeedbShowSmsPopup)
+		{
+			Tools.ShowPopupSmsInvitation(transform, 0.0f);
+		}
+		
+		yield return new WaitForSeconds(0.1f);
+		gameObject.SetActive(false);
+		Object.DestroyImmediate(gameObject);
+	}
+	
+	public override void OnEscape()
+	{
+		ClosePopup();
+	}
+}
