@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 public class PopupShop : UIPopup {
+	public static class SHOP_MODE { public const int SM_GEM = (int)ShopType.ST.CASH, SM_TIME = (int)ShopType.ST.COIN, SM_ENERGY = (int)ShopType.ST.LIFE, SM_VIP = (int)ShopType.ST.VIP; }
 	public ShopSelector m_selector;
 	public UIShop[] m_shop = new UIShop[(int)ShopType.ST.MAX];
 	public int m_mode;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Xml;
 
 public class PremiumConditionInfo {
+	public enum PREMIUM_TYPE { PRT_BY_LIFE = 1, PRT_NONE = 2 }
+	public enum PREMIUM_CONDITION_TYPE { PRC_LOCATION, PRC_AGE }
 	public int m_index = 0;
 	public int m_price = 0;
 	public int m_val = 0;

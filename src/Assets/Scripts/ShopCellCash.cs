@@ -161,7 +161,7 @@ public class ShopCellCash : MonoBehaviour
 			{
 				default:
 					strOutput = Tools.GetErrorMsg(strOutput);
-					Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strOutput, null, transform);
+					Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strOutput, null, transform, -5f);
 					break;
 			}
 		}
@@ -203,10 +203,10 @@ public class ShopCellCash : MonoBehaviour
 				{
 					case "-2012101" :
 						strError = Tools.GetErrorMsg(strError);
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform, -5f);
 						break;					
 					default:
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform, -5f);
 						break;
 				}
 			}
@@ -230,10 +230,10 @@ public class ShopCellCash : MonoBehaviour
 				{
 					case "-2012101" :
 						strError = Tools.GetErrorMsg(strError);
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform, -5f);
 						break;					
 					default:
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform, -5f);
 						break;
 				}
 			}
@@ -248,7 +248,7 @@ public class ShopCellCash : MonoBehaviour
 			m_parent.m_billingInfo.RemoveByOrderNo(m_strOrderNo);
 			m_parent.m_billingInfo.Save();
 			m_parent.InitSKU();
-			Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, "Sukses", null, transform);
+			Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, "Sukses", null, transform, -5f);
 			Tools.PlayCommonSound (CommonSoundMgr.SOUND.LS_ITEM_BUY_SUCCESS);
 		}
 		public void OnConsumeError(string value){

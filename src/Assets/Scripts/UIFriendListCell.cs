@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class UIFriendListCell : MonoBehaviour {
+	public enum TAB { BLACKLIST = 2 }
 	
 	public delegate void OnClick( int type, UserInfo user );	
 	public OnClick	m_del;

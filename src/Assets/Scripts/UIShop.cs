@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class UIShop : MonoBehaviour
 {
+	public static class SHOP_TYPE { public const int ST_ITEM = (int)ShopType.ST.CASH, ST_GOLD = (int)ShopType.ST.COIN, ST_LIFE = (int)ShopType.ST.LIFE, ST_VIP = (int)ShopType.ST.VIP; }
 	public PopupShop m_popupShop;
 	
 	void Start()

@@ -71,6 +71,8 @@ public class ErrorMsg {
     public const int WITHDRAW_OK = 2010000;
     public const int SERVER_FULL = -1042;
 
+    public enum ERROR_CODE { EC_INVALID_CONDITION = ERROR_GOLD_NO_CONDITION, EC_NOT_SELECT_LOCATION = ERROR_PREMIUM_NO_AREA_CODE, EC_NOT_SELECT_AGE = ERROR_PREMIUM_NO_AGE_CODE, EC_SHORT_VIP = ERROR_PREMIUM_NO_VIP, EC_GIFT_SUCCESS = GIFT_ACCEPT, EC_INVITE_ALLOW = NORMAL_ACCEPT, EC_INVITE_REJECT = NORMAL_REFUSE }
+
     GlobalMgr m_global;
     Setting m_setting;
     private Dictionary<string, string> m_code = new Dictionary<string, string>();
@@ -144,5 +146,108 @@ public class ErrorMsg {
 
             m_code.Add(aryData[0].Trim(), aryData[1].Trim());
         }
+    }
+}
+
+public class Config
+{
+    public enum PATCH_STATE { PS_NONE, PS_ENFORCE, PS_RECOMM }
+
+    const string CLIENT_VERSION = "1.0.0";
+
+    public string STORE_URL = string.Empty;
+    public float HEART_BEAT_TIME = 30f;
+    public int LIFE_RECHARGE_TIME = 600;
+    public int SEND_MEMO_PRICE = 2;
+    public int SEND_MEMO_SALED_PRICE = 1;
+    public bool SEND_MEMO_IN_SALE = false;
+
+    string m_minVersion = CLIENT_VERSION;
+    string m_lastVersion = CLIENT_VERSION;
+
+    private static Config m_instance = null;
+
+    public static Config instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new Config();
+            }
+            return m_instance;
+        }
+    }
+
+    public string GetClientVersionString()
+    {
+        return "Ver " + CLIENT_VERSION;
+    }
+
+    public void SetVersion(System.Xml.XmlNodeList nodes)
+    {
+        foreach (System.Xml.XmlNode node in nodes)
+        {
+            switch (node.Name)
+            {
+                case "min_version":
+                    m_minVersion = Tools.GetStringVal(node);
+                    break;
+                case "last_version":
+                    m_lastVersion = Tools.GetStringVal(node);
+                    break;
+                case "store_url":
+                    STORE_URL = Tools.GetStringVal(node);
+                    break;
+            }
+        }
+    }
+
+    public void SetSetting(System.Xml.XmlNodeList nodes)
+    {
+        foreach (System.Xml.XmlNode node in nodes)
+        {
+            switch (node.Name)
+            {
+                case "heart_beat_time":
+                    HEART_BEAT_TIME = Tools.GetIntVal(node, (int)HEART_BEAT_TIME);
+                    break;
+                case "life_recharge_time":
+                    LIFE_RECHARGE_TIME = Tools.GetIntVal(node, LIFE_RECHARGE_TIME);
+                    break;
+                case "memo_price":
+                    SEND_MEMO_PRICE = Tools.GetIntVal(node, SEND_MEMO_PRICE);
+                    break;
+                case "memo_sale_price":
+                    SEND_MEMO_SALED_PRICE = Tools.GetIntVal(node, SEND_MEMO_SALED_PRICE);
+                    break;
+                case "memo_sale_tag":
+                    SEND_MEMO_IN_SALE = Tools.GetStringVal(node) == "Y";
+                    break;
+            }
+        }
+    }
+
+    // client older than min_version must update, older than last_version is advised to
+    public PATCH_STATE CheckVersion()
+    {
+        if (CompareVersion(CLIENT_VERSION, m_minVersion) < 0)
+            return PATCH_STATE.PS_ENFORCE;
+        if (CompareVersion(CLIENT_VERSION, m_lastVersion) < 0)
+            return PATCH_STATE.PS_RECOMM;
+        return PATCH_STATE.PS_NONE;
+    }
+
+    int CompareVersion(string a, string b)
+    {
+        string[] aryA = a.Split('.');
+        string[] aryB = b.Split('.');
+        for (int i = 0; i < aryA.Length || i < aryB.Length; i++)
+        {
+            int diff = (i < aryA.Length ? Tools.GetIntVal(aryA[i], 0) : 0) - (i < aryB.Length ? Tools.GetIntVal(aryB[i], 0) : 0);
+            if (diff != 0)
+                return diff;
+        }
+        return 0;
     }
 }

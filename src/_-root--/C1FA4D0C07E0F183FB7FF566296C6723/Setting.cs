@@ -57,13 +57,14 @@ public class Setting
     public int[] m_lastSelectedGoldCondition = new int[2];
     public int m_showTutorial;
 
-    public const int MAX_HIDE_INFO = 5;
+    public const int MAX_HIDE_INFO = 6;
 
     public const int HIDE_SUPER_INVITE = 0;
     public const int HIDE_FACEBOOK_LIKE_EVENT = 1;
     public const int HIDE_REVIEW_EVENT = 2;
     public const int HIDE_OPEN_EVENT = 3;
     public const int HIDE_ATTEND_EVENT = 4;
+    public enum eHIDE_INFO { HI_FACEBOOK_LIKE = HIDE_FACEBOOK_LIKE_EVENT, HI_REVIEW = HIDE_REVIEW_EVENT, HI_ZENVATEC_LIKE = HIDE_OPEN_EVENT, HI_PROFILE = 5 }
 
     public DateTime[] m_hideInfo = new DateTime[MAX_HIDE_INFO];
 

@@ -46,7 +46,7 @@ public class UIChatRoomList : UIPopup {
     public void UpdateList() {
         m_toggleChatPush.SetToggleState(m_setting.m_messageChat);
         m_client.DoGetChatRoomList(new ClientMgr.delReturn(OnGetChatRoomList));
-        Tools.ShowPopupLoading(transform);
+        Tools.ShowPopupLoading(transform, -10f);
     }
 
     //채팅방 목록을 가져온 후
@@ -64,7 +64,7 @@ public class UIChatRoomList : UIPopup {
             Tools.ClosePopupLoading();
             if (strError == (-1042).ToString()) {
                 m_txtNoData.Hide(true);
-                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform);
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -10f);
             }
         }
     }
@@ -91,7 +91,7 @@ public class UIChatRoomList : UIPopup {
 
 
     public void OnClick(long otherUserNo) {
-        Tools.ShowPopupLoading(transform);
+        Tools.ShowPopupLoading(transform, -10f);
         m_global.m_chatRoom.m_otherUser.m_no = otherUserNo;
         //채팅방 시작
         m_client.DoStartChat(otherUserNo, new ClientMgr.delReturn(OnStartChatResult));
@@ -106,7 +106,7 @@ public class UIChatRoomList : UIPopup {
 
         //채팅하는 화면으로 넘어간다
         m_lastScrollPos = m_list.ScrollPosition;
-        Tools.ShowPopupChat(m_global.m_chatRoom, this, transform);
+        Tools.ShowPopupChat(m_global.m_chatRoom, this, transform, -10f);
     }
 
     public override void OnEscape() {
@@ -130,6 +130,6 @@ public class UIChatRoomList : UIPopup {
         m_global = GlobalMgr.instance;
 
         m_global.m_showProfile.m_no = user.m_no;
-        Tools.ShowPopupProfile(transform);
+        Tools.ShowPopupProfile(transform, -10f);
     }
 }

@@ -5,11 +5,12 @@ public class ServerInfo
 
 	public const int SYSTEM_ERROR = -10000;
 
-	public const string SERVER_URL = "http://203.0.113.10:21001/TingGame.Server/GameWebService.asmx";
-	public const string PAYLETTER_URL = "http://dev.payapi.example";
+	public static string SERVER_URL { get { return Host("http://203.0.113.10:21001/TingGame.Server/GameWebService.asmx"); } }
+	public static string PAYLETTER_URL { get { return Host("http://dev.payapi.example"); } }
+	static string Host(string url) { string s = System.Environment.GetEnvironmentVariable("TINGGAME_SERVER"); return string.IsNullOrEmpty(s) ? url : s.TrimEnd('/') + new System.Uri(url).AbsolutePath.TrimEnd('/'); }
 
 	//LOGIN POP
-	public static string GetPhotoUploadURL() { return "http://203.0.113.11:20080/img_process.php"; }
+	public static string GetPhotoUploadURL() { return Host("http://203.0.113.11:20080/img_process.php"); }
 
 	//INFO
 	public static string GetServerInfoPage() { return SERVER_URL + "/GetGamePreInfo"; }

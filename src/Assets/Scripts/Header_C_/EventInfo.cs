@@ -139,6 +139,7 @@ public class EventInfo
 {
 	public const int EVENT_TYPE_NORMAL		= 0;
 	public const int EVENT_TYPE_ABNORMAL	= 1;
+	public enum EVENT_TYPE { DETAIL = EVENT_TYPE_ABNORMAL }
 
 	public const string EVENT_SUB_TYPE_SMS_INVITE = "SMS_INVITE";	// 이벤트 액션이 SMS초대 인 경우
 	public const string EVENT_SUB_TYPE_REVIEW = "REVIEW";			// 이벤트 액션이 리뷰요청 인 경우

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class GameInfo{
+	public static class GAME_MODE { public const int GM_NULL = -1, GM_VIP = 2; }
 
 	public int m_gameMode;
 

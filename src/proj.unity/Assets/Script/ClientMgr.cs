@@ -4,6 +4,7 @@ using System.Text;
 
 public class ClientMgr : MonoBehaviour 
 {
+	public enum FriendUpdateType { UPDATE_TYPE_UNBLOCK = 0 }
 	private GlobalMgr 		m_global;
 	private DownLoader 		m_downLoader;
 	private XmlParser 		m_parser;

@@ -110,11 +110,11 @@ public class UIEditKeyword : UIPopup
 		if (m_keyword.m_answer[0] == null || m_keyword.m_answer[1] == null ||
 			m_keyword.m_answer[0].Length == 0 || m_keyword.m_answer[1].Length == 0)
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2001021) , null, transform);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2001021) , null, transform, -10f);
 			return;
 		}
 
-		Tools.ShowPopupLoading(transform);
+		Tools.ShowPopupLoading(transform, -10f);
 		m_client.DoUpdateKeywordProfile(m_questionIndex, m_keyword, OnEditResult);
 	}
 

@@ -153,7 +153,7 @@ public class UIProfile : UIPopup
 		UIListItem title = m_listProfile.CreateItem(m_prefRow[1]) as UIListItem;
 		UIProfileTitleRow titleRow = title.GetComponent<UIProfileTitleRow>();
 		
-		titleRow.Set(0, m_bMine);
+		titleRow.Set(0, m_bMine, -1);
 		titleRow.SetDel(OnGrade);
 
 		UIListItem gradeList = m_listProfile.CreateItem(m_prefRow[5]) as UIListItem;
@@ -299,7 +299,7 @@ public class UIProfile : UIPopup
 	public void OnCertDesc()
 	{
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
-		Tools.ShowPopupConfirmDesc(transform);
+		Tools.ShowPopupConfirmDesc(transform, -30f);
 	}
 
 	public void OnBack()

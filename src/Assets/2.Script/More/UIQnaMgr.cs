@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIQnaMgr : MonoBehaviour
+{
+	public static bool m_bShowInput = false;
+}

@@ -1,0 +1,4 @@
+public class PlayerInfo
+{
+	public const int MAX_LIFE_POINT = 5;
+}
