@@ -8,10 +8,16 @@ public class LaunchTests : GameTest
 	[Fact]
 	public void LogoAsksServerThenShowsIntroButtons()
 	{
-		Engine.LoadScene("Logo");
-		Assert.True(Until(() => Application.loadedLevelName == "Intro"));
-		var intro = (IntroMgr)UnityEngine.Object.FindObjectOfType(typeof(IntroMgr));
-		Assert.True(Until(() => intro.m_goIntro.activeSelf, 20));
+		var intro = ShowIntro();
+		Assert.False(intro.m_btnGoNext.gameObject.activeSelf);
 		Assert.Contains(Engine.Log, l => l.Contains("/GetGamePreInfo"));
+	}
+
+	[Fact]
+	public void LoginThenGoNextReachesLobby()
+	{
+		var lobby = EnterLobby();
+		Assert.NotNull(lobby);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 	}
 }

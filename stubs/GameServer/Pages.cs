@@ -9,10 +9,10 @@ public partial class Server
 	public const int NoMember = -1010001, NoId = -1010101, BadPassword = -1010102, JoinStep2 = -1010111, JoinStep3 = -1010112, IdTaken = -1010201,
 		BadCert = -1010301, NotFound = -1010401, ForcedLogout = -9010110, AlreadyInvited = -1021103, NoMatch = -1030102, NoGame = -1030201,
 		NoLife = -2010901, NoCoin = -2011501, NoGem = -2012101, NoItem = -2012201, NotPaid = -2012301, GoldGem = -2014701, InviteFull = -2015101,
-		AcceptFull = -2015301, EventShort = -2015901, MemoGem = -2019101, NoCandy = -2019501, NoMessage = -1090101, Rewarded = -2016001;
+		AcceptFull = -2015301, EventShort = -2015901, BadBill = -2012401, MemoGem = -2019101, NoCandy = -2019501, NoMessage = -1090101, Rewarded = -2016001;
 	// GameDefine values the client sends (friend_state, attend_sort, item_sort, pay_type, game item groups)
 	public const int StateFriend = 1, StateBlocked = 2, StateInvited = 3, StateInvite = 4, PayCoin = 1, PayGem = 2;
-	const int LifeMax = 5, FriendSlots = 30, ShopItem = 1, ShopCash = 2, ShopCoin = 3, ShopLife = 4, ShopVip = 5;
+	const int LifeMax = 5, FriendSlots = 30, ShopCash = 2, ShopCoin = 3, ShopLife = 4, ShopVip = 5;
 	TimeSpan LifeTime => TimeSpan.FromSeconds(Math.Max(1, V(Data.Settings, "life_recharge_time")));
 	static readonly Random Rnd = new();
 
@@ -31,7 +31,7 @@ public partial class Server
 	void NewDay(Member m)
 	{
 		if (m.QuestDay == DateTime.Today) return;
-		m.QuestDay = DateTime.Today; m.SilverToday = m.FriendsToday = 0; m.RewardsToday.Clear();
+		m.QuestDay = DateTime.Today; m.SilverToday = m.FriendsToday = 0; m.FreeInvites = 1; m.RewardsToday.Clear();
 	}
 
 	XElement Char(Member m)
@@ -255,17 +255,16 @@ public partial class Server
 
 	object[] GameStart(Req r)
 	{
-		var m = Data.Member(r.I("user_no"));
-		int gender = m?.Gender ?? (r.I("user_gender") == 2 ? 2 : 1);
-		var list = Matches(m, gender, r.I("area_code"), r.I("age_code")).ToList();
+		var m = Data.Member(r.I("user_no"));   // none: a guest's trial game
+		int life = r.S("use_type") == "L" ? r.I("use_value") : 0, gems = Enumerable.Range(0, 5).Sum(i => r.I($"gold_mode_0{i}_gem")), vip = r.I("item_03_count");
+		if (m != null) Recharge(m);
+		if (m != null && m.Life < life) return Err(NoLife);
+		if (m != null && m.Gem < gems) return Err(GoldGem);
+		if (m != null && m.Items[3] < vip) return Err(NoGem);
+		var list = Matches(m, m?.Gender ?? (r.I("user_gender") == 2 ? 2 : 1), r.I("area_code"), r.I("age_code")).ToList();
 		if (list.Count == 0) return Err(NoMatch);
 		var t = list[Rnd.Next(list.Count)];
 		if (m == null) return Ok(E("member_introduce_info", User(t)));
-		Recharge(m);
-		int life = r.S("use_type") == "L" ? r.I("use_value") : 0, gems = Enumerable.Range(0, 5).Sum(i => r.I($"gold_mode_0{i}_gem")), vip = r.I("item_03_count");
-		if (m.Life < life) return Err(NoLife);
-		if (m.Gem < gems) return Err(GoldGem);
-		if (m.Items[3] < vip) return Err(NoGem);
 		if (m.Life >= LifeMax) m.LastCharge = DateTime.Now;
 		m.Life -= life; m.Gem -= gems; m.Items[3] -= vip;
 		m.Items[1] -= Math.Min(m.Items[1], r.I("item_01_count"));
@@ -355,7 +354,8 @@ public partial class Server
 	{
 		var o = FindOrder(r, m);
 		if (o == null) return Err(NoItem);
-		if (o.State == "P" || o.State == "O") o.State = r.S("success_tag") == "S" && o.State == "O" ? "S" : r.S("success_tag") == "S" ? o.State : "F";
+		if (r.S("success_tag") != "S") { if (o.State == "P") o.State = "F"; }
+		else if (o.State == "O") o.State = "S";
 		return Ok(Char(m));
 	}
 
@@ -396,7 +396,7 @@ public partial class Server
 
 	object[] img_process(Req r)
 	{
-		var m = Data.Member(r.S("cUserID"));
+		var m = Data.Member(r.S("cUserID")) ?? Data.Member(r.I("cUserID"));   // the user ID (or number)
 		if (m == null || r.File == null) return new object[] { E("ResultCode", E("error_no", m == null ? NoMember : NotFound)) };
 		string file = $"{m.No}_{++Data.NextSeq}.png";
 		Data.Photos[file] = r.File;
@@ -699,11 +699,14 @@ public partial class Server
 			E("last_login_time", T(m.LastLogin)), E("server_current_time", T(DateTime.Now))));
 	}
 
-	// ---- PAYLETTER (billing answers unpaid: balance 0, no history, every purchase refused)
-	static object[] Pl(int code, params object[] more) => new object[] { E("RETCODE", E("error_no", code)) }.Concat(more).Append(E("ERRMSG", code == 0 ? "" : "Not enough balance")).ToArray();
-	object[] GetBalance(Req r) => Pl(0, E("CASHTOTAL", 0), E("CASHREAL", 0));
+	// ---- PAYLETTER (billing answers unpaid: balance 0, no history, every purchase refused; BILLPARAM checked)
+	const string PlKey = "wedate-payletter-key";
+	static bool Bill(Req r, string data) => r.S("BILLPARAM").ToLower() == Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.ASCII.GetBytes(data + PlKey))).ToLower();
+	static object[] Pl(int code, params object[] more) => new object[] { E("RETCODE", E("error_no", code)) }.Concat(more).Append(E("ERRMSG", code == 0 ? "" : code == BadBill ? "Invalid BILLPARAM" : "Not enough balance")).ToArray();
+	object[] GetBalance(Req r) => Pl(Bill(r, r.S("USERID")) ? 0 : BadBill, E("CASHTOTAL", 0), E("CASHREAL", 0));
 	object[] GetCashList(Req r) => Pl(0, E("LISTRESULT"));
-	object[] ItemPurchase(Req r) => Pl(NoGem, E("CASHTOTAL", 0), E("CASHREAL", 0));
+	object[] ItemPurchase(Req r) => Pl(Bill(r, r.S("USERID") + (r.Form.ContainsKey("CHARGENO") ? r.S("CHARGENO") : r.S("ITEMID") + r.S("GAMECODE") + r.S("CHARGEMENT"))) ? NoGem : BadBill,
+		E("CASHTOTAL", 0), E("CASHREAL", 0));
 	object[] CnlPurchase(Req r) => Pl(NoItem);
-	object[] GetItemList(Req r) => Pl(0, Fix(E("LISTRESULT", Data.Items.Select(i => new XElement("ITEM_TABLE_INFO", i.Elements())))));
+	object[] GetItemList(Req r) => Bill(r, r.S("GAMECODE")) ? Pl(0, Fix(E("LISTRESULT", Data.Items.Select(i => new XElement("ITEM_TABLE_INFO", i.Elements()))))) : Pl(BadBill);
 }

@@ -25,9 +25,12 @@ public partial class Server
 	static readonly string[] Single = { "signature", "json_data", "receipt" };
 	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
 
+	string m_seed;
+
 	public static Server Start(int port = 0, string seed = null)
 	{
-		var s = new Server { Data = Data.Load(seed ?? Path.Combine(AppContext.BaseDirectory, "seed.xml")) };
+		var s = new Server { m_seed = seed ?? Path.Combine(AppContext.BaseDirectory, "seed.xml") };
+		s.Reset();
 		for (int tries = 0; ; tries++)
 		{
 			int p = port;
@@ -41,6 +44,9 @@ public partial class Server
 		new Thread(s.Loop) { IsBackground = true }.Start();
 		return s;
 	}
+
+	// back to the seeded state
+	public void Reset() => Data = Data.Load(m_seed);
 
 	public void Stop() { try { m_listener.Stop(); m_listener.Close(); } catch (ObjectDisposedException) { } }
 

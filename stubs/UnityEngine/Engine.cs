@@ -66,14 +66,16 @@ namespace UnityEngine
 			s_requests.Clear();
 			RunStarts();
 			foreach (MonoBehaviour mb in Behaviours())
-				if (mb._started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update");
+				if (mb && mb._started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update");
 			Resume(false);
 			GUI.s_control = 0;
 			foreach (MonoBehaviour mb in Behaviours())
-				if (mb._started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnGUI");
+				if (mb && mb._started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnGUI");
 			Resume(true);
-			foreach (var d in s_destroyQueue.ToArray())
-				if (d.Key <= Time.time + 0.0001f) { s_destroyQueue.Remove(d); DestroyNow(d.Value); }
+			Predicate<KeyValuePair<float, Object>> isDue = d => d.Key <= Time.time + 0.0001f;
+			var due = s_destroyQueue.FindAll(isDue);
+			s_destroyQueue.RemoveAll(isDue);
+			foreach (var d in due) DestroyNow(d.Value);
 			LoadPending();
 		}
 
@@ -215,9 +217,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				foreach (Transform t in go.transform.m_children.ToArray()) DestroyNow(t.gameObject);
-				foreach (Component c in go.m_comps) c._dead = true;
 				go.transform.parent = null;
 				s_objects.Remove(go);
+				foreach (Component c in go.m_comps) c._dead = true;
 			}
 			else if (obj is Component c && !(c is Transform)) c.gameObject.m_comps.Remove(c);
 			obj._dead = true;

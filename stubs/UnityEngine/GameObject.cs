@@ -47,14 +47,8 @@ namespace UnityEngine
 			return type.IsAbstract ? null : AddComponent(type);
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type) { return Engine.Add(this, type, !m_asset, !m_asset); }
+		public Component AddComponent(Type type) { return Engine.Add(this, type, true, !m_asset); }
 
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : GetComponent<T>();
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			var list = new List<Component>();
@@ -93,18 +87,15 @@ namespace UnityEngine
 			set { localPosition = m_parent == null ? value : value - m_parent.position; }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 
 		// The named children come from prefabs that are not here: a missing one is created.
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
 			foreach (Transform t in m_children) if (t.name == name) return t;
 			GameObject go = new GameObject(name, gameObject.m_asset);
 			go.transform.parent = this;
 			return go.transform;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 	}
 }
