@@ -5,7 +5,7 @@ namespace GameServer;
 
 public class Member
 {
-	public int No, Gender, Addr1, Addr2, Step = 3, AuthCode, Gem, Coin, Life, MaxScore, LoginCount, FreeInvites, SmsInvites, FriendCheck, ChatCheck, LastScore;
+	public int No, Gender, Addr1, Addr2, Step = 3, AuthCode, Gem, Coin, Life, MaxScore, LoginCount, FreeInvites, SmsInvites, FriendCheck = 1, ChatCheck = 1, LastScore;   // check values: a change means "new" to the client (its default is 1)
 	public string Id = "", Password = "", Name = "", Birth = "", Phone = "", Udid = "", CharacterNo = "", Intro = "", RepPhoto = "", CertNo = "";
 	public int[] Items = new int[10];
 	public string[] Basic = new string[11];
@@ -16,6 +16,7 @@ public class Member
 	public int SilverToday, FriendsToday, FriendsRewarded;
 	public DateTime QuestDay = DateTime.Today, FbInviteDay;
 	public int FbInvites;
+	public Dictionary<int, DateTime> Periods = new();   // period items: item_group -> end time (4 = friend pass)
 	public HashSet<int> RewardsToday = new();   // attend sorts rewarded today
 	public DateTime RegDate = DateTime.Now, LastCharge = DateTime.Now, LastLogin = DateTime.Now, LastAttend = DateTime.MinValue;
 	public bool Tutorial = true, Push = true, ChatPush = true, Review = true, LoggedIn, Seceded, SuperInviteUsed;
@@ -43,6 +44,7 @@ public class Data
 	public XElement Version, Settings, Inspection, Premium;
 	public List<string> Requests = new();
 	public bool PurchasesPay;   // the billing stand-in never pays unless a test sets this
+	public bool Busy;   // server full: every page answers -1042 (Config.SERVER_FULL)
 	public int NextNo = 2000, NextSeq = 100;
 
 	public Member Member(int no) => Members.Find(m => m.No == no && !m.Seceded);

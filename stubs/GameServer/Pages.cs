@@ -40,6 +40,7 @@ public partial class Server
 		return E("character_info", E("character_no", m.CharacterNo), E("gem", m.Gem), E("coin", m.Coin), E("life", m.Life),
 			E("last_charge_time", T(m.LastCharge)), E("server_now_time", T(DateTime.Now)),
 			Enumerable.Range(0, 10).Select(i => E($"item_0{i}_count", m.Items[i])), E("max_score", m.MaxScore),
+			E("period_item_list_info", E("period_item_info", m.Periods.Select(p => E("PERIOD_ITEM_INFO", E("item_group", p.Key), E("end_time", T(p.Value)))))),
 			E("message_box_count", Data.Gifts.Count(g => g.To == m.No && !g.Received)), E("tutorial_tag", YN(m.Tutorial)),
 			E("review_tag", YN(m.Review)), E("push_tag", YN(m.Push)), E("chat_push_tag", YN(m.ChatPush)),
 			E("friend_free_invite_count", m.FreeInvites), E("sms_friend_request_count", m.SmsInvites),
@@ -175,7 +176,6 @@ public partial class Server
 			Data.Links.Where(l => l.State == "B" && l.From == me).Select(l => (l.To, l.Date));
 		var rows = who.Select(x => (M: Data.Member(x.No), x.Date)).Where(x => x.M != null)
 			.Select(x => E("TINGGAME_FRIENDS_INFO", User(x.M), E("reg_date", T(x.Date))));
-		if (s == StateFriend) m.FriendCheck = 0;
 		return Ok(E("tinggame_friends_list_info", E("tinggame_friends_info", Check(m), rows)));
 	}
 

@@ -103,6 +103,7 @@ public partial class Server
 		var f = GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
 			.FirstOrDefault(x => x.Name == page.Replace(".php", "") && x.GetParameters().Length > 0 && x.GetParameters()[0].ParameterType == typeof(Req) && x.GetParameters().Length <= 2);
 		if (f == null) return Doc(Err(-10000));
+		if (Data.Busy) return Doc(Err(-1042));
 		var m = Data.Member(r.I("user_no"));
 		if (f.GetParameters().Length == 2 && m == null) return Doc(Err(NoMember));
 		return Doc((object[])f.Invoke(this, f.GetParameters().Length == 2 ? new object[] { r, m } : new object[] { r }));
@@ -126,8 +127,8 @@ public partial class Server
 				if (next < 0) break;
 				int head = IndexOf(raw, Encoding.ASCII.GetBytes("\r\n\r\n"), start);
 				string h = Encoding.UTF8.GetString(raw, start, head - start);
-				int n = h.IndexOf("name=\"") + 6;
-				string name = h.Substring(n, h.IndexOf('"', n) - n);
+				int n = h.IndexOf("name=") + 5;
+				string name = h.Substring(n).Split(';', '\r')[0].Trim('"');   // quoted or not (.NET does not quote)
 				byte[] val = raw[(head + 4)..(next - 2)];
 				if (h.Contains("filename=")) r.File = val; else r.Form[name] = HttpUtility.UrlDecode(Encoding.UTF8.GetString(val));
 				i = next;

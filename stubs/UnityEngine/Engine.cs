@@ -29,6 +29,12 @@ namespace UnityEngine
 			{ "MarbleGameMgr.m_marble", "=m_holder.m_marble" },
 		};
 
+		// Positions the scenes give objects the code measures: the photo editor's crop frame corners (bottom-left, top-right), 480x640 px at 0.01 unit a pixel.
+		static readonly Dictionary<string, Vector3> s_place = new Dictionary<string, Vector3> {
+			{ "UIPhotoEditor.m_anchor_0", new Vector3(-2.4f, -3.2f, 0f) },
+			{ "UIPhotoEditor.m_anchor_1", new Vector3(2.4f, 3.2f, 0f) },
+		};
+
 		public static bool Quitting { get { return s_quit; } }
 
 		public static void Reset()
@@ -282,6 +288,7 @@ namespace UnityEngine
 			}
 			var child = new GameObject(name, owner.gameObject.m_asset);
 			child.transform.parent = owner.transform;
+			if (s_place.TryGetValue(owner.GetType().Name + "." + name, out Vector3 at)) child.transform.localPosition = at;
 			if (t == typeof(GameObject)) return child;
 			return child.GetComponent(t);
 		}
@@ -353,7 +360,7 @@ namespace UnityEngine
 			return v;
 		}
 
-		// Scenes.txt: "[Scene]" starts a scene, each following "Object name: Script, Script" line is one root object.
+		// Scenes.txt: "[Scene]" starts a scene, each following "Object name: Script, Script" line is one root object ("-name": starts inactive).
 		static void LoadPending()
 		{
 			string name = s_pendingLevel;
@@ -385,7 +392,7 @@ namespace UnityEngine
 			var added = new List<Component>();
 			foreach (var root in roots)
 			{
-				var go = new GameObject(root.Key) { m_sceneRoot = true };
+				var go = new GameObject(root.Key.TrimStart('-')) { m_sceneRoot = true, m_active = !root.Key.StartsWith("-") };
 				foreach (string script in root.Value)
 				{
 					Type t = FindType(script);

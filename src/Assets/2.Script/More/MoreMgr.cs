@@ -7,6 +7,7 @@ public class MoreMgr : MonoBehaviour
 	public UIFaqMgr m_uiFaq;
 	public UIAccountMgr m_uiAccount;
 	public UIBlockedFriendMgr m_uiBlocked;
+	public UIAccountPhone m_uiAccountPhone;	// phone re-certification panel of the account page
 
 	public UIButton m_btnNotice;
 	public UIButton m_btnEvent;
@@ -23,6 +24,7 @@ public class MoreMgr : MonoBehaviour
 		m_uiFaq.gameObject.SetActive(false);
 		m_uiAccount.gameObject.SetActive(false);
 		m_uiBlocked.gameObject.SetActive(false);
+		m_uiAccountPhone.transform.parent = m_uiAccount.transform;
 
 		Wire(m_btnNotice, "OnNotice");
 		Wire(m_btnEvent, "OnEvent");

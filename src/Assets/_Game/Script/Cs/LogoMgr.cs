@@ -91,6 +91,9 @@ public class LogoMgr : UIPopup
 		case UICommonPopupSmall.POPUP_ANSWER_TYPE.PAT_YES:
 			Application.OpenURL(Config.instance.STORE_URL);
 		  	break;
+		default:
+			GoNextStep();
+			break;
 		}
 	}
 	

@@ -213,6 +213,9 @@ public class PopupEditProfileBasic : UIPopup
 	{
 		MakeDefaultState();
 		
+		if ( !bSelect )
+			return;
+		
 		m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.ATTAINMENT, (int)Profile.CODE.NORMAL] = code;
 		m_txtAttainment.Text = strDesc;
 	}

@@ -294,6 +294,9 @@ public class UIProfile : UIPopup
 
 	public void OnEditKeyword(int keyword)
 	{
+		UIEditKeyword popupEditKeyword = (Instantiate(Resources.Load("Profile/pref/popup/prefPopupEditKeyword")) as GameObject).GetComponent<UIEditKeyword>();
+		popupEditKeyword.m_uiProfile = this;
+		popupEditKeyword.ShowPopup(keyword, new KeywordIinfo());
 	}
 
 	public void OnCertDesc()
