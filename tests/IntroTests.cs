@@ -64,6 +64,8 @@ public class IntroTests : GameTest
 		return login;
 	}
 
+	static UIJoin JoinPopup() => Find<UIJoin>("prefPopupJoin(Clone)");
+
 	static UIJoin OpenJoin(IntroMgr intro)
 	{
 		intro.OnShowJoin();
@@ -71,10 +73,11 @@ public class IntroTests : GameTest
 		Engine.Run(1);
 		term.m_check[0].Press();
 		term.OnCheck();
-		Assert.Null(Find<UIJoin>());
+		Assert.Null(JoinPopup());
 		term.m_check[1].Press();
 		term.OnCheck();
-		var join = Wait<UIJoin>();
+		UIJoin join = null;
+		Assert.True(Until(() => (join = JoinPopup()) != null, 10));
 		Engine.Run(1);
 		return join;
 	}
@@ -116,7 +119,9 @@ public class IntroTests : GameTest
 		Engine.LoadScene("Logo");
 		Popup(-9999998).m_btnYes.Press();
 		Assert.Contains("[openurl] market://details?id=com.wedate.tinggame", Engine.Log);
-		Engine.Reset();
+		Engine.Run(3);
+		Assert.Equal("Logo", Application.loadedLevelName);
+		Restart();
 		Engine.LoadScene("Logo");
 		Popup(-9999998).m_btnNo.Press();
 		Assert.True(Until(() => Application.loadedLevelName == "Intro"));
@@ -131,21 +136,270 @@ public class IntroTests : GameTest
 		var intro = Find<IntroMgr>();
 		Assert.True(Until(() => intro.m_goIntro.activeSelf));
 	}
-}
-public class IntroProbe : GameTest
-{
-	public IntroProbe(ServerFixture f) : base(f) { }
+
+	// ---- job 2: intro and auto-login
+
 	[Fact]
-	public void Guest()
+	public void LoginIsSavedEncryptedAndTheNextStartLogsInByItself()
+	{
+		LogIn();
+		string file = Application.persistentDataPath + "/sidi_t.lib";
+		Assert.DoesNotContain("tester@wedate.com", File.ReadAllText(file));
+		Assert.DoesNotContain("test1234", File.ReadAllText(file));
+		Restart();
+		Engine.LoadScene("Logo");
+		Assert.True(Until(() => Application.loadedLevelName == "Intro"));
+		var intro = Find<IntroMgr>();
+		Engine.Frame();
+		Assert.True(Until(() => intro.m_btnGoNext.gameObject.activeSelf));
+		Assert.False(intro.m_goIntro.activeSelf);
+		Assert.Null(Find<UILogin>());
+		Assert.Equal("Ver 1.0.0", intro.m_txtVersion.Text);
+		Assert.Equal(2, Server.Data.Requests.Count(r => r == "Member_Login"));
+		NoErrors();
+	}
+
+	// credentials saved through the program's Setting file, then the app started
+	static IntroMgr StartSaved(string id, string pwd = "test1234")
+	{
+		var s = Setting.instance;
+		s.m_ID = id; s.m_Pwd = pwd; s.m_autoLogin = 1;
+		s.Save();
+		Restart();
+		Engine.LoadScene("Logo");
+		Assert.True(Until(() => Application.loadedLevelName == "Intro"));
+		return Find<IntroMgr>();
+	}
+
+	[Fact]
+	public void AutoLoginWithWrongPasswordShowsServerErrorAndButtons()
+	{
+		var intro = StartSaved("tester@wedate.com", "wrong!");
+		Ok(-1010102);
+		Assert.True(intro.m_goIntro.activeSelf);
+		Assert.False(intro.m_btnGoNext.gameObject.activeSelf);
+	}
+
+	// ---- job 3: log in
+
+	[Fact]
+	public void LoginAsksForIdThenPasswordThenShowsServerError()
+	{
+		var login = OpenLogin(ShowIntro());
+		login.OnLogin();
+		Ok(2000010);
+		Engine.TypeInto(0, "tester@wedate.com");
+		Engine.Run(1);
+		login.OnLogin();
+		Ok(2000011);
+		Engine.TypeInto(1, "wrongpass");
+		Engine.Run(1);
+		login.OnLogin();
+		Ok(-1010102);
+		Assert.NotNull(Find<UILogin>());
+		Assert.False(Find<IntroMgr>().m_btnGoNext.gameObject.activeSelf);
+		Assert.False(Server.Data.Member("tester@wedate.com").LoggedIn);
+	}
+
+	// ---- job 4: join
+
+	[Fact]
+	public void JoinThroughTermsAndTwoStepsReachesGoNext()
 	{
 		var intro = ShowIntro();
-		intro.OnGuestLogin();
-		PopupSelectGender g = null;
-		Assert.True(Until(() => (g = Find<PopupSelectGender>()) != null));
+		var join = OpenJoin(intro);
+		Engine.TypeInto(0, "newbie@wedate.com");
+		Engine.TypeInto(1, "secret99");
+		Engine.TypeInto(2, "secret99");
 		Engine.Run(1);
-		g.m_btnF.Press();
+		join.OnJoin1();
+		Ok(2000014);
+		Assert.True(join.m_uiStep[1].activeSelf);
+		Engine.TypeInto(0, "Newbie");
+		Engine.Run(1);
+		join.OnGenderF();
+		join.OnInputBirthdayY(); Pick("1999");
+		join.OnInputBirthdayM(); Pick("07");
+		join.OnInputBirthdayD(); Pick("21");
+		join.OnInputAddr1(); Pick(GlobalMgr.instance.m_address.GetAddr1(1));
+		join.OnInputAddr2(); Pick(GlobalMgr.instance.m_address.GetAddr2(1, 2));
+		Assert.Equal("1999", join.m_txtBirthdayY.Text);
+		join.OnJoin2();
+		Assert.True(Until(() => intro.m_btnGoNext.gameObject.activeSelf));
+		var m = Server.Data.Member("newbie@wedate.com");
+		Assert.Equal(("secret99", "Newbie", 2, "19990721", 1, 2, 3), (m.Password, m.Name, m.Gender, m.Birth, m.Addr1, m.Addr2, m.Step));
+		Assert.True(m.LoggedIn);
+		Assert.Equal("newbie@wedate.com", Setting.instance.m_ID);
+		NoErrors();
+	}
+
+	[Fact]
+	public void JoinStep0ChecksIdPasswordAndConfirmation()
+	{
+		var join = OpenJoin(ShowIntro());
+		foreach (var id in new[] { "a@b.c", "abc@defg", "ab.c@defg", "abcdefghij@klmnopqrstuvwxyz0123456789.com" }) {
+			Engine.TypeInto(0, id);
+			Engine.Run(1);
+			join.OnJoin1();
+			Ok(2000010);
+		}
+		Engine.TypeInto(0, "abc@de.fg");
+		Engine.TypeInto(1, "12345");
+		Engine.Run(1);
+		join.OnJoin1();
+		Ok(2000011);
+		Engine.TypeInto(1, "123456");
+		Engine.TypeInto(2, "123457");
+		Engine.Run(1);
+		join.OnJoin1();
+		Ok(2000012);
+		Engine.TypeInto(0, "tester@wedate.com");
+		Engine.TypeInto(2, "123456");
+		Engine.Run(1);
+		join.OnJoin1();
+		Ok(-1010201);
+		Assert.True(join.m_uiStep[0].activeSelf);
+		Assert.Null(Server.Data.Member("abc@de.fg"));
+		Assert.Single(Server.Data.Requests, r => r == "MemberJoin_1");
+	}
+
+	[Fact]
+	public void LoginOfUnfinishedJoinResumesStep1WhichChecksItsFieldsInOrder()
+	{
+		var intro = ShowIntro();
+		var login = OpenLogin(intro);
+		Engine.TypeInto(0, "step1@wedate.com");
+		Engine.TypeInto(1, "test1234");
+		Engine.Run(1);
+		login.OnLogin();
+		UIJoin join = null;
+		Assert.True(Until(() => (join = JoinPopup()) != null, 10));
+		Assert.True(join.m_uiStep[1].activeSelf);
+		Engine.Run(1);
+		join.OnJoin2(); Ok(2000001);
+		Engine.TypeInto(0, "Stepper");
+		Engine.Run(1);
+		join.OnJoin2(); Ok(2000002);
+		join.OnGenderM();
+		join.OnJoin2(); Ok(2000003);
+		join.OnInputBirthdayY(); Pick((DateTime.Now.Year - 10).ToString());
+		join.OnInputBirthdayD(); Ok(2000006);
+		join.OnInputBirthdayM(); Pick("01");
+		join.OnInputBirthdayD(); Pick("01");
+		join.OnJoin2(); Ok(2000005);
+		join.OnInputBirthdayY(); Pick("2000");
+		Assert.Equal("", join.m_txtBirthdayD.Text);
+		join.OnInputBirthdayD(); Pick("15");
+		join.OnInputAddr2(); Ok(2000007);
+		join.OnJoin2(); Ok(2000004);
+		join.OnInputAddr1(); Pick(GlobalMgr.instance.m_address.GetAddr1(0));
+		join.OnInputAddr2(); Pick(GlobalMgr.instance.m_address.GetAddr2(0, 0));
+		join.OnJoin2();
+		Assert.True(Until(() => intro.m_btnGoNext.gameObject.activeSelf));
+		var m = Server.Data.Member("step1@wedate.com");
+		Assert.Equal(("Stepper", 1, "20000115", 3), (m.Name, m.Gender, m.Birth, m.Step));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AutoLoginOfUncertifiedMemberResumesSmsStepAndCertifiesTypedNumber()
+	{
+		var intro = StartSaved("step2@wedate.com");
+		UIJoin join = null;
+		Assert.True(Until(() => (join = JoinPopup()) != null, 10));
+		Assert.True(join.m_uiStep[2].activeSelf);
+		Engine.Run(1);
+		join.OnJoin3(); Ok(2000009);
+		var m = Server.Data.Member("step2@wedate.com");
+		join.OnRequestSms(); Ok(1000000);
+		Assert.Contains((m.No, "01012345678"), Server.Data.SmsSent);
+		Engine.TypeOnKeyboard(m.CertNo == "1234" ? "4321" : "1234");
+		Engine.Run(1);
+		join.OnJoin3(); Ok(-1010301);
+		join.OnRequestSms(); Ok(1000000);
+		Engine.TypeOnKeyboard(m.CertNo);
+		Engine.Run(1);
+		join.OnJoin3();
+		Assert.True(Until(() => intro.m_btnGoNext.gameObject.activeSelf));
+		Assert.Equal((3, "01012345678", true), (m.Step, m.Phone, m.LoggedIn));
+		NoErrors();
+	}
+
+	[Fact]
+	public void SmsStepRefusesAPhoneNumberShorterThanTenDigits()
+	{
+		Environment.SetEnvironmentVariable("TINGGAME_PHONE", "010123456");
+		try {
+			StartSaved("step2@wedate.com");
+			UIJoin join = null;
+			Assert.True(Until(() => (join = JoinPopup()) != null, 10));
+			Engine.Run(1);
+			join.OnRequestSms(); Ok(2000008);
+			join.OnJoin3(); Ok(2000008);
+			Assert.Empty(Server.Data.SmsSent);
+		}
+		finally { Environment.SetEnvironmentVariable("TINGGAME_PHONE", null); }
+	}
+
+	// ---- job 5: find ID / password
+
+	static void Type(Action open, string text) { open(); Engine.TypeOnKeyboard(text); Engine.Frame(); }
+
+	[Fact]
+	public void FindIdAndPasswordByTypedNameOrIdAndPhone()
+	{
+		OpenLogin(ShowIntro()).OnFindAccount();
+		var acc = Wait<UIAccount>();
+		Engine.Run(1);
+		Type(acc.OnInputID_Name, "Tester");
+		Assert.Equal("Tester", acc.m_txtIDName.Text);
+		acc.OnClickFindID();
+		acc.OnClickFindPWD();
+		Engine.Run(1);
+		Assert.DoesNotContain(Server.Data.Requests, r => r.StartsWith("SearchMember"));
+		Type(acc.OnInputID_Mobile, "01012345678");
+		acc.OnClickFindID();
+		UICommonPopupSmall p = null;
+		Assert.True(Until(() => (p = Find<UICommonPopupSmall>()) != null));
+		Assert.Equal("tester@wedate.com", p.m_txt1.Text);
+		p.m_btnOK.Press();
+		Engine.Run(1);
+		Type(acc.OnInputPWD_ID, "jiyeon@wedate.com");
+		Type(acc.OnInputPWD_Mobile, "01099998888");
+		acc.OnClickFindPWD(); Ok(-1010401);
+		Type(acc.OnInputPWD_Mobile, "01022223333");
+		acc.OnClickFindPWD(); Ok(2000100);
+		Assert.Equal((1002, "01022223333"), Assert.Single(Server.Data.SmsSent));
+	}
+
+	// ---- job 6: guest game
+
+	[Fact]
+	public void GuestPlaysASamplePhotoAndTheResultAsksToJoin()
+	{
+		ShowIntro().OnGuestLogin();
+		var pick = Wait<PopupSelectGender>();
+		Engine.Run(1);
+		pick.m_btnF.Press();
 		Assert.True(Until(() => Application.loadedLevelName == "Game_block"));
-		Engine.Run(120);
-		foreach (var l in Engine.Log) Console.WriteLine("LOG " + l);
+		Assert.Equal(Gender.GENDER_F, GlobalMgr.instance.m_guestTargetGender);
+		var game = Find<GameMgr>();
+		Assert.True(Until(() => game.m_texPhoto != null));
+		Assert.Equal("0", game.m_numBomb.Text);
+		var result = game.m_popupResult;
+		Assert.True(Until(() => result.m_txtCoin.Text == "0", 150));
+		Engine.Run(3);
+		result.OnAddfriendDailyFree();
+		var please = Wait<PopupPleaseJoin>();
+		please.m_btnN.Press();
+		Engine.Run(1);
+		Assert.Null(Find<PopupPleaseJoin>());
+		result.OnProfile();
+		Wait<PopupPleaseJoin>().m_btnY.Press();
+		Assert.True(Until(() => Application.loadedLevelName == "Intro"));
+		Assert.NotNull(Wait<UITerm>());
+		Assert.Contains("GameStart", Server.Data.Requests);
+		Assert.DoesNotContain("GameEnd", Server.Data.Requests);
+		NoErrors();
 	}
 }

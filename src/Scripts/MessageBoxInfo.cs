@@ -73,6 +73,7 @@ public class MessageBoxInfoList
 
 	public void Set(XmlNodeList nodes)
 	{
+		m_list.Clear();	// each answer is the whole box (two refreshes may be in flight)
 		foreach (XmlNode node in nodes)
 		{
 			switch (node.Name)

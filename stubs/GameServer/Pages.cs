@@ -9,7 +9,7 @@ public partial class Server
 	public const int NoMember = -1010001, NoId = -1010101, BadPassword = -1010102, JoinStep2 = -1010111, JoinStep3 = -1010112, IdTaken = -1010201,
 		BadCert = -1010301, NotFound = -1010401, ForcedLogout = -9010110, AlreadyInvited = -1021103, NoMatch = -1030102, NoGame = -1030201,
 		NoLife = -2010901, NoCoin = -2011501, NoGem = -2012101, NoItem = -2012201, NotPaid = -2012301, GoldGem = -2014701, InviteFull = -2015101,
-		AcceptFull = -2015301, EventShort = -2015901, BadBill = -2012401, MemoGem = -2019101, NoCandy = -2019501, NoMessage = -1090101, Rewarded = -2016001;
+		AcceptFull = -2015301, EventShort = -2015901, BadBill = -2012401, MemoGem = -2019101, NoCandy = -2019501, FewCandies = -2019502, NoMessage = -1090101, Rewarded = -2016001;
 	// GameDefine values the client sends (friend_state, attend_sort, item_sort, pay_type, game item groups)
 	public const int StateFriend = 1, StateBlocked = 2, StateInvited = 3, StateInvite = 4, PayCoin = 1, PayGem = 2;
 	const int LifeMax = 5, FriendSlots = 30, ShopCash = 2, ShopCoin = 3, ShopLife = 4, ShopVip = 5;
@@ -261,6 +261,9 @@ public partial class Server
 		if (m != null && m.Life < life) return Err(NoLife);
 		if (m != null && m.Gem < gems) return Err(GoldGem);
 		if (m != null && m.Items[3] < vip) return Err(NoGem);
+		// a time item the member no longer holds is paid in coins at its shop price
+		int timeCoins = m == null ? 0 : Math.Max(0, r.I("item_01_count") - m.Items[1]) * V(Data.Items.Find(i => V(i, "shop_group") == 1 && V(i, "item_group") == 1), "item_price");
+		if (m != null && m.Coin < timeCoins) return Err(NoCoin);
 		var list = Matches(m, m?.Gender ?? (r.I("user_gender") == 2 ? 2 : 1), r.I("area_code"), r.I("age_code")).ToList();
 		if (list.Count == 0) return Err(NoMatch);
 		var t = list[Rnd.Next(list.Count)];
@@ -268,6 +271,7 @@ public partial class Server
 		if (m.Life >= LifeMax) m.LastCharge = DateTime.Now;
 		m.Life -= life; m.Gem -= gems; m.Items[3] -= vip;
 		m.Items[1] -= Math.Min(m.Items[1], r.I("item_01_count"));
+		m.Coin -= timeCoins;
 		NewDay(m);
 		if (gems == 0 && vip == 0) m.SilverToday++;
 		m.GameNo = (++Data.NextSeq).ToString();
@@ -648,9 +652,9 @@ public partial class Server
 		var t = Data.Member(r.I("receive_user_no"));
 		var it = Data.Item(r.I("item_index"));
 		if (t == null || it == null) return Err(t == null ? NoMember : NoItem);
-		int n = V(it, "item_count") * r.I("item_buy_count");
-		if (n <= 0 || m.Items[8] < n) return Err(NoCandy);
-		m.Items[8] -= n; t.Items[8] += n;
+		int times = r.I("item_buy_count");
+		if (times <= 0 || !Pay(m, PayGem, V(it, "item_price") * times)) return Err(NoCandy);
+		t.Items[8] += V(it, "item_count") * times;
 		return Ok(Char(m));
 	}
 
@@ -659,7 +663,7 @@ public partial class Server
 		var g = Data.Gifticons.Find(x => (string)x.Element("gifticon_no") == r.S("gifticon_no"));
 		if (g == null) return Err(NoItem);
 		int n = V(g, "gifticon_price");
-		if (m.Items[8] < n) return Err(NoCandy);
+		if (m.Items[8] < n) return Err(FewCandies);
 		m.Items[8] -= n;
 		Data.Reports.Add((m.No, 0, "gifticon", r.S("gifticon_no")));
 		return Ok(Char(m));

@@ -88,6 +88,7 @@ public class UIJoin : UIPopup
 		m_client = m_global.GetClientMgr();
 		m_myInfo = m_global.m_myInfo;
 		m_setting = Setting.instance;
+		m_phoneNo = m_setting.m_PhoneNum;
 
 		GUISkinManager skinMgr = GUISkinManager.GetMgr();
 		m_guiSkin = skinMgr.m_skinIntroInput;

@@ -101,6 +101,7 @@ public class UICombo : MonoBehaviour
 	/// </param>
 	private void SetCombo(int combo)
 	{
+		m_curTime = Time.time;
 		bool bNew = false;
 		if(!gameObject.activeInHierarchy)
 		{
