@@ -154,7 +154,7 @@ public class GameTests : GameTest
 		gold.m_btnStart.Press();
 		Assert.Equal(Msg(-9100001), PopupText());   // area ticked, none chosen
 		Answer(true);
-		Choose(gold.m_cell[0], "Busan");
+		Choose(gold.m_cell[0], "Seoul");
 		gold.m_cell[1].m_btnUse.Press();
 		Assert.Equal(4, Digits(gold.m_totalPrice));
 		gold.m_btnStart.Press();

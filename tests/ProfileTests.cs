@@ -143,7 +143,7 @@ public class ProfileTests : GameTest
 		edit.OnUpdateProfile();
 		Assert.True(Until(() => Find<PopupEditProfileBasic>() == null));
 		Assert.Equal(new[] { "4", "1", "2", "3", "5", "1", "3" }, Me.Basic.Take(7));
-		Assert.Equal((1, 2), (Me.Addr1, Me.Addr2));
+		Assert.Equal((2, 2), (Me.Addr1, Me.Addr2));
 		Assert.Contains("|Blood type=AB|Height=180-189 cm|", Rows(ui));
 		Assert.Contains("|Region=Busan Suyeong-gu|Favorites=Movies, Travel|", Rows(ui));
 		NoErrors();
@@ -176,7 +176,7 @@ public class ProfileTests : GameTest
 		Assert.Equal("Please fill in every item.", Popup().m_txt1.Text);
 		Engine.Run(1);
 		Assert.DoesNotContain("MemberBasicProfileUpdate", Server.Data.Requests);
-		Assert.Equal(0, Me.Addr1);
+		Assert.Equal(1, Me.Addr1);
 		NoErrors();
 	}
 

@@ -249,7 +249,7 @@ public partial class Server
 	{
 		bool minor = me != null && me.Age < 19;
 		return Data.Members.Where(t => t.Step == 3 && !t.Seceded && t.Gender != gender && (me == null || t.No != me.No && !Blocked(me.No, t.No))
-			&& (area == 0 || t.Addr1 + 1 == area)
+			&& (area == 0 || t.Addr1 == area)
 			&& (age == 0 || (minor ? t.Age >= 12 + 2 * age && t.Age <= 13 + 2 * age : t.Age >= 15 + 5 * age && (age >= 5 || t.Age <= 19 + 5 * age))));
 	}
 
