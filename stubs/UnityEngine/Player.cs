@@ -18,6 +18,13 @@ namespace UnityEngine
 			float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 20;
 			Engine.LoadScene("Logo");
 			Engine.Run(seconds);
+			foreach (GameObject go in Engine.s_objects.ToArray())
+				if (go.transform.parent == null && go.activeSelf)
+				{
+					var shown = new System.Collections.Generic.List<string>();
+					foreach (Transform child in go.transform) if (child.gameObject.activeSelf) shown.Add(child.name);
+					Debug.Log("[player] shown: " + go.name + (shown.Count > 0 ? " > " + string.Join(", ", shown) : ""));
+				}
 			Debug.Log("[player] stopped at " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s in scene " + Application.loadedLevelName);
 			server?.Stop();
 		}
