@@ -1,54 +1,17 @@
 using UnityEngine;
 
-public class UIShopVip : UIShop
+public class UIShopVip : UIShopByGem
 {
-	const int MAX_CELL = 6;
-
 	public ShopCellVip[] m_cell = new ShopCellVip[MAX_CELL];
-
-	string m_strError;
 
 	public override void Show(bool bShow)
 	{
 		gameObject.SetActive(bShow);
-		if(!bShow) return;
-
-		ItemInfoTable table = GlobalMgr.instance.m_itemShopInfo.GetItemTable(ItemShopInfo.SHOP_GROUP_VIP);
-		for(int i=0; i<MAX_CELL; i++)
-		{
-			ItemInfo item = table.GetAt(i);
-			m_cell[i].gameObject.SetActive(item != null);
-			if(item != null) m_cell[i].Set(item, this, i);
-		}
+		if(bShow) ShowCells(m_cell, ItemShopInfo.SHOP_GROUP_VIP, (cell, item, i) => cell.Set(item, this, i));
 	}
 
 	public void OnBuy(ItemInfo item)
 	{
-		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
-		Tools.ShowPopupLoading(transform, -10f);
-		GlobalMgr.instance.GetClientMgr().DoBuyVipPack(item, OnBuyResult);
-	}
-
-	public void OnBuyResult(bool bSuccess, string strError)
-	{
-		Tools.ClosePopupLoading();
-
-		if(bSuccess)
-		{
-			Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_ITEM_BUY_SUCCESS);
-			return;
-		}
-
-		m_strError = strError;
-		UICommonPopupSmall.POPUP_TYPE type = strError == "-2012101" ? UICommonPopupSmall.POPUP_TYPE.PT_YES_NO : UICommonPopupSmall.POPUP_TYPE.PT_OK;
-		Tools.ShowCommonPopupSmall(type, Tools.GetErrorMsg(strError), OnErrorReply, transform, -10f);
-	}
-
-	public void OnErrorReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)
-	{
-		if(answer == UICommonPopupSmall.POPUP_ANSWER_TYPE.PAT_YES && m_strError == "-2012101")
-		{
-			SetShopMode(ItemShopInfo.SHOP_GROUP_CASH);
-		}
+		Buy(item, GlobalMgr.instance.GetClientMgr().DoBuyVipPack);
 	}
 }
