@@ -36,19 +36,18 @@ public class FriendChatTests : GameTest
 		Enumerable.Range(0, list.Count).Select(i => list.GetItem(i).GetComponent<UIFriendListCell>().m_txtName.Text).ToArray();
 
 	// the small popup on screen: its text, then the tap on "yes" / "ok"
-	static string PopupText()
+	static new string PopupText()
 	{
 		Assert.True(Until(() => Find<UICommonPopupSmall>() != null, 3));
 		return Find<UICommonPopupSmall>().m_txt1.Text;
 	}
-	static void Answer(bool yes)
+	static new void Answer(bool yes)
 	{
 		var p = Find<UICommonPopupSmall>();
 		(yes ? p.m_btnYes : p.m_btnOK).Press();
 		Engine.Run(2);
 	}
 
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	static ChatUI OpenedChat()
 	{

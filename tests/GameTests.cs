@@ -11,17 +11,9 @@ public class GameTests : GameTest
 	GameServer.Member Tester => Server.Data.Member(1001);
 	int Asked(string page) => Server.Data.Requests.Count(p => p == page);
 	static GlobalMgr G => GlobalMgr.instance;
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
-	static string PopupText() { var p = Find<UICommonPopupSmall>(); return p == null ? null : p.m_txt1.Text; }
 	static string Msg(int code) => ErrorMsg.instance.GetMsg(code);
 
 	// answers the small popup on screen as a tap on yes / no / OK does
-	static void Answer(bool yes)
-	{
-		var p = Find<UICommonPopupSmall>();
-		(p.m_uiOK.activeSelf ? p.m_btnOK : yes ? p.m_btnYes : p.m_btnNo).Press();
-		Engine.Run(1);
-	}
 
 	static int ShopTab() { Assert.True(Until(() => Find<PopupShop>() != null && Find<PopupShop>().popupShop.gameObject.activeSelf, 5)); return Find<PopupShop>().m_mode; }
 

@@ -83,5 +83,17 @@ public abstract class GameTest
 		return go == null ? null : go.GetComponent<T>();
 	}
 
+	protected static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
+
+	protected static string PopupText() { var p = Find<UICommonPopupSmall>(); return p == null ? null : p.m_txt1.Text; }
+
+	// Answers the common small popup as a tap would: OK when it has only OK, else yes or no.
+	protected static void Answer(bool yes)
+	{
+		var p = Find<UICommonPopupSmall>();
+		(p.m_uiOK.activeSelf ? p.m_btnOK : yes ? p.m_btnYes : p.m_btnNo).Press();
+		Engine.Run(1);
+	}
+
 	protected static bool Until(Func<bool> cond, float seconds = 30) => Engine.RunUntil(cond, seconds);
 }

@@ -9,7 +9,6 @@ public class IntroTests : GameTest
 
 	// ---- helpers: what the player sees and taps
 
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	// the message popup on screen shows the text of this code; answered as its button would
 	static UICommonPopupSmall Popup(object code)

@@ -12,7 +12,6 @@ public class LobbyTests : GameTest
 	GameServer.Member Tester => Server.Data.Member(1001);
 	int Asked(string page) => Server.Data.Requests.Count(p => p == page);
 	static int Www(string part) => Engine.Log.Count(l => l.StartsWith("[www]") && l.Contains(part));
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	// the number a row of digit sprites shows (children numTop_0_<cipher>, hidden leading zeros)
 	static int Shown(Transform group, int ciphers)
@@ -27,7 +26,6 @@ public class LobbyTests : GameTest
 	}
 
 	// the small popup on screen: its text; answered with OK as a tap does
-	static string PopupText() { var p = Find<UICommonPopupSmall>(); return p == null ? null : p.m_txt1.Text; }
 	static void PopupOK() { Find<UICommonPopupSmall>().m_btnOK.Press(); Engine.Run(1); }
 
 	static void Footer(int button, string scene)

@@ -22,7 +22,6 @@ public class MoreTests : GameTest
 		return p;
 	}
 
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	static int Downloads(string file) => Engine.Log.Count(l => l.StartsWith("[www] http") && l.EndsWith("/img/" + file));
 

@@ -52,7 +52,6 @@ public class ProfileTests : GameTest
 		return p;
 	}
 
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	[Fact]
 	public void OwnProfileShowsPhotosRowsAndIntroduction()

@@ -10,7 +10,6 @@ public class ShopTests : GameTest
 
 	GameServer.Member Tester => Server.Data.Member(1001);
 	int Asked(string page) => Server.Data.Requests.Count(p => p == page);
-	static void NoErrors() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
 
 	// the number a row of digit sprites shows (hidden leading zeros)
 	static int Num(PackedSprite[] digits)
@@ -22,13 +21,6 @@ public class ShopTests : GameTest
 	static int Top(Transform group) => Num(Enumerable.Range(0, 6).Select(i => group.FindChild("numTop_0_" + i).GetComponent<PackedSprite>()).ToArray());
 
 	// the small popup on screen and its answers, as the taps give them
-	static string PopupText() { var p = Find<UICommonPopupSmall>(); return p == null ? null : p.m_txt1.Text; }
-	static void Answer(bool yes)
-	{
-		var p = Find<UICommonPopupSmall>();
-		(p.m_uiOK.activeSelf ? p.m_btnOK : yes ? p.m_btnYes : p.m_btnNo).Press();
-		Engine.Run(1);
-	}
 
 	static PopupShop Shop() => Find<PopupShop>();
 	static T Tab<T>() where T : UIShop => (T)Shop().m_shop.First(s => s is T);
