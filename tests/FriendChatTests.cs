@@ -139,6 +139,13 @@ public class FriendChatTests : GameTest
 		Find<UIFooter>().transform.FindChild("btn_3").GetComponent<UIButton>().Press();
 		Assert.True(Until(() => Application.loadedLevelName == "Chat"));
 		Assert.Equal("The server is busy. Please try again later.", PopupText());
+		Answer(true);
+		Find<UIFooter>().transform.FindChild("btn_5").GetComponent<UIButton>().Press();
+		Assert.True(Until(() => Application.loadedLevelName == "More"));
+		Engine.Run(1);
+		Assert.Null(Find<UICommonPopupSmall>());
+		Find<MoreMgr>().m_btnBlocked.Press();
+		Assert.Equal("The server is busy. Please try again later.", PopupText());
 		NoErrors();
 	}
 

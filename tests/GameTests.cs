@@ -105,7 +105,9 @@ public class GameTests : GameTest
 
 		Paint((x, y) => (x + y) % 2);
 		At(3, 0).SetType(2); At(4, 0).SetType(2);
+		Assert.Equal(GameDefine.LEVEL_BLOCK_COUNT[0].ToString(), game.m_uiGame.m_txtRemainCount.Text);
 		Tap(3, 0);
+		Assert.Equal((GameDefine.LEVEL_BLOCK_COUNT[0] - 2).ToString(), game.m_uiGame.m_txtRemainCount.Text);
 		Assert.Equal((9 * 4 + 2 + 10) * 29, G.m_gameScore);
 		Assert.True(Until(() => Digits(game.m_uiScore.m_num) == G.m_gameScore, 5));
 
@@ -124,7 +126,7 @@ public class GameTests : GameTest
 		Assert.Equal(3000 + reward, Tester.Coin);
 		Assert.Equal(G.m_gameScore, Tester.LastScore);
 		Assert.False(result.m_btnProfile.controlIsEnabled);   // not cleared: no friendship request
-		Assert.False(result.m_btnAddFriendItem.controlIsEnabled);
+		Assert.False(result.m_btnAddFriendDailyFree.controlIsEnabled);
 
 		result.OnExit();
 		Assert.True(Until(() => Application.loadedLevelName == "Lobby"));
@@ -334,10 +336,9 @@ public class GameTests : GameTest
 		NoErrors();
 	}
 
-	[Fact]
-	public void ResultAsksForFriendshipThenAPaidMemo()
+	// the last move of a game against a member not linked to the tester, the rest bombed, until the result shows
+	PopupResult Cleared(GameMgr game)
 	{
-		var game = PlaySilver();
 		int target = (int)G.m_targetUser.m_no;
 		Server.Data.Links.RemoveAll(l => l.From == 1001 && l.To == target || l.From == target && l.To == 1001);
 		LastMove(game);
@@ -346,29 +347,26 @@ public class GameTests : GameTest
 		var result = game.m_popupResult;
 		Assert.True(Until(() => result.m_txtCoin.Text != "", 20));
 		Engine.Run(3);
-		Assert.True(result.m_btnAddFriendItem.controlIsEnabled);   // cleared: the friendship request is open
+		return result;
+	}
+
+	[Fact]
+	public void ResultAsksForFriendshipFreeFirstThenWithATicketThenAPaidMemo()
+	{
+		var result = Cleared(PlaySilver());
+		int target = (int)G.m_targetUser.m_no;
+		Assert.True(result.m_btnAddFriendDailyFree.controlIsEnabled);   // cleared: today's free request is offered first
+		Assert.False(result.m_btnAddFriendItem.gameObject.activeSelf);
 		Assert.True(result.m_btnProfile.controlIsEnabled);
 		result.OnExit();
 		Assert.Equal(Msg(2500000), PopupText());   // the invite is still open
 		Answer(false);
 
-		Tester.Items[4] = 0;
-		result.OnAddfriend();
-		Assert.True(Until(() => PopupText() != null, 5));
-		Assert.Equal(Msg(-2015101), PopupText());
-		Answer(true);
-		Assert.Equal(5, ShopTab());
-		Find<PopupShop>().OnClose();
-		Assert.True(result.m_btnAddFriendItem.controlIsEnabled);
-
-		Tester.Items[4] = 5;
-		result.OnAddfriend();
+		result.OnAddfriendDailyFree();
 		PopupInviteFriendfinished done = null;
 		Assert.True(Until(() => (done = Find<PopupInviteFriendfinished>()) != null, 5));
 		Assert.Contains(Server.Data.Links, l => l.From == 1001 && l.To == target && l.State == "I");
-		Assert.Equal(4, Tester.Items[4]);
-		Assert.Equal("4", result.m_txtFriendItemCount.Text);
-		Assert.False(result.m_btnAddFriendItem.controlIsEnabled);
+		Assert.Equal((1, 5), (Tester.FreeInvites, Tester.Items[4]));   // no ticket taken
 
 		Tester.Gem = 1;   // a memo costs 2 gems
 		done.m_btnSendMsg.Press();
@@ -407,6 +405,26 @@ public class GameTests : GameTest
 		Assert.True(Until(() => Find<PopupInviteFriendfinished>() == null, 3));
 		result.OnExit();   // invited: no question
 		Assert.True(Until(() => Application.loadedLevelName == "Lobby"));
+
+		result = Cleared(PlaySilver(Find<LobbyMgr>()));   // the next game: today's free request is used, a ticket is offered
+		target = (int)G.m_targetUser.m_no;
+		Assert.False(result.m_btnAddFriendDailyFree.gameObject.activeSelf);
+		Tester.Items[4] = 0;
+		result.OnAddfriend();
+		Assert.True(Until(() => PopupText() != null, 5));
+		Assert.Equal(Msg(-2015101), PopupText());
+		Answer(true);
+		Assert.Equal(5, ShopTab());
+		Find<PopupShop>().OnClose();
+		Assert.True(result.m_btnAddFriendItem.controlIsEnabled);
+
+		Tester.Items[4] = 5;
+		result.OnAddfriend();
+		Assert.True(Until(() => Find<PopupInviteFriendfinished>() != null, 5));
+		Assert.Contains(Server.Data.Links, l => l.From == 1001 && l.To == target && l.State == "I");
+		Assert.Equal(4, Tester.Items[4]);
+		Assert.Equal("4", result.m_txtFriendItemCount.Text);
+		Assert.False(result.m_btnAddFriendItem.controlIsEnabled);
 		NoErrors();
 	}
 

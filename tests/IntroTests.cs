@@ -228,6 +228,7 @@ public class IntroTests : GameTest
 		var m = Server.Data.Member("newbie@wedate.com");
 		Assert.Equal(("secret99", "Newbie", 2, "19990721", 1, 2, 3), (m.Password, m.Name, m.Gender, m.Birth, m.Addr1, m.Addr2, m.Step));
 		Assert.True(m.LoggedIn);
+		Assert.Equal(("01012345678", "01012345678"), (m.Phone, GlobalMgr.instance.m_myInfo.m_phoneNo));   // the first login answers the phone it stored
 		Assert.Equal("newbie@wedate.com", Setting.instance.m_ID);
 		NoErrors();
 	}
@@ -369,6 +370,13 @@ public class IntroTests : GameTest
 		Type(acc.OnInputPWD_Mobile, "01022223333");
 		acc.OnClickFindPWD(); Ok(2000100);
 		Assert.Equal((1002, "01022223333"), Assert.Single(Server.Data.SmsSent));
+
+		Engine.PressKey(KeyCode.Escape);   // back closes the popup, the next one asks to quit
+		Assert.True(Until(() => Find<UIAccount>() == null, 3));
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Run(1);
+		Assert.False(Find<UICommonPopupSmall>().m_imgText.IsHidden());
+		NoErrors();
 	}
 
 	// ---- job 6: guest game

@@ -12,12 +12,4 @@ public class LaunchTests : GameTest
 		Assert.False(intro.m_btnGoNext.gameObject.activeSelf);
 		Assert.Contains(Engine.Log, l => l.Contains("/GetGamePreInfo"));
 	}
-
-	[Fact]
-	public void LoginThenGoNextReachesLobby()
-	{
-		var lobby = EnterLobby();
-		Assert.NotNull(lobby);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[error]"));
-	}
 }

@@ -63,7 +63,7 @@ public class LobbyTests : GameTest
 		var bills = new BillingInfoMgr();
 		bills.Add("OD900", "gem_10", "", "");
 		bills.Save();
-		Server.Data.PurchasesPay = true;
+		GoogleIAB.init("");
 		GoogleIAB.TestMakeNextPurchaseSucceed();
 		GoogleIAB.purchaseProduct("gem_10");
 
@@ -114,6 +114,10 @@ public class LobbyTests : GameTest
 			Assert.Equal(tab, Setting.instance.m_lastSelectedMode);
 		}
 		Assert.IsType<UIGameModeSilver>(lobby.m_uiMode[0]);
+		Engine.PressKey(KeyCode.Escape);   // the closed panels are passed: back asks to quit
+		Engine.Run(1);
+		Assert.False(Find<UICommonPopupSmall>().m_imgText.IsHidden());
+		Answer(false);
 
 		lobby.m_modeSelector.m_radio[1].Press();
 		Engine.Run(1);

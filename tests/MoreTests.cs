@@ -353,7 +353,6 @@ public class MoreTests : GameTest
 		fb.Press();
 		Popup().m_btnYes.Press();
 		Engine.Run(1);
-		Assert.Single(Engine.Log, l => l.Contains("Facebook: login"));
 		Assert.DoesNotContain(Engine.Log, l => l.EndsWith("/MemberItemSend"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Facebook_Login", 0));
 

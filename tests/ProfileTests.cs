@@ -205,7 +205,7 @@ public class ProfileTests : GameTest
 	}
 
 	[Fact]
-	public void KeywordEditorTakesFourAnswersWithinTwentyCharacters()
+	public void KeywordEditorTakesTwoToFourAnswersWithinTwentyCharacters()
 	{
 		var ui = OpenMyProfile();
 		ui.OnEditKeyword(2);
@@ -215,8 +215,8 @@ public class ProfileTests : GameTest
 		Assert.Equal("Please enter both keywords.", Popup().m_txt1.Text);
 		Popup().m_btnOK.Press();
 
-		string[] typed = { "hiking", "a very long answer typed here", "coffee", "cats" };
-		for (int i = 0; i < 4; i++)
+		string[] typed = { "hiking", "a very long answer typed here" };
+		for (int i = 0; i < 2; i++)
 		{
 			new System.Action[] { kw.OnEdit_0, kw.OnEdit_1, kw.OnEdit_2, kw.OnEdit_3 }[i]();
 			Engine.TypeOnKeyboard(typed[i]);
@@ -228,7 +228,10 @@ public class ProfileTests : GameTest
 		kw.OnEditComplete();
 		Assert.True(Until(() => Server.Data.Requests.Contains("MemberProfileKeywordUpdate")));
 		Engine.Run(1);
-		Assert.Equal(new[] { "hiking", "a very long answer t", "coffee", "cats" }, Me.Keywords[2]);
+		Assert.Equal(new[] { "hiking", "a very long answer t", "", "" }, Me.Keywords[2]);   // blank 3rd and 4th answers
+		Assert.Null(GameObject.Find("POPUP_LOADING"));
+		Engine.PressKey(KeyCode.Escape);   // the saved editor has left the back-key stack
+		Assert.True(Until(() => Application.loadedLevelName == "Lobby", 5));
 		NoErrors();
 	}
 

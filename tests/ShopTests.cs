@@ -144,7 +144,6 @@ public class ShopTests : GameTest
 	[Fact]
 	public void GemPurchasePaidIsConfirmedFinishedAndConsumed()
 	{
-		Server.Data.PurchasesPay = true;
 		EnterLobby().OnShop();
 		Engine.Run(1);
 		GoogleIAB.TestMakeNextPurchaseSucceed();
@@ -159,11 +158,21 @@ public class ShopTests : GameTest
 		Assert.Null(GameObject.Find("POPUP_LOADING"));
 		Engine.Run(1);
 		Assert.Equal(80, Top(Find<UITop>().m_transNumCash));
+		Answer(true);
+
+		GoogleIAB.TestMakeNextPurchaseSucceed();
+		Tab<UIShopCash>().m_cell[1].m_btnBuy.Press();
+		Assert.True(Until(() => Server.Data.Orders.Count == 2, 5));
+		Server.Data.Orders[1].Sku = "gem_10";   // paid at Google for another product than the order's
+		Assert.True(Until(() => PopupText() != null, 5));
+		Assert.Equal("The payment could not be confirmed.", PopupText());
+		Assert.Equal(("F", 80), (Server.Data.Orders[1].State, Tester.Gem));
+		Assert.Equal(0, new BillingInfoMgr().GetCount());
 		NoErrors();
 	}
 
 	[Fact]
-	public void FreeGemsFromTheVideoAndTheOfferWall()
+	public void FreeGemsFromTheVideo()
 	{
 		EnterLobby().OnShop();
 		Engine.Run(1);
@@ -175,11 +184,9 @@ public class ShopTests : GameTest
 
 		list.GetComponent<FreeGemManager>().ShowAds();
 		Assert.True(Until(() => Tester.Gem == 51, 5));
-		list.GetComponent<FreeGemManager>().OpenOfferWall();
-		Assert.True(Until(() => Tester.Gem == 52, 5));
-		Assert.Equal(2, Asked("MemberItemSend"));
+		Assert.Equal(1, Asked("MemberItemSend"));
 		Engine.Run(1);
-		Assert.Equal(52, Top(Find<UITop>().m_transNumCash));
+		Assert.Equal(51, Top(Find<UITop>().m_transNumCash));
 
 		shop.AdFreeGem_Popup_Hide();
 		Assert.Equal(1500f, list.transform.position.y);

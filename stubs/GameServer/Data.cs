@@ -43,7 +43,8 @@ public class Data
 	public Dictionary<string, byte[]> Photos = new();
 	public XElement Version, Settings, Inspection, Premium;
 	public List<string> Requests = new();
-	public bool PurchasesPay;   // the billing stand-in never pays unless a test sets this
+	public bool PurchasesPay;   // PayLetter's ItemPurchase never pays unless a test sets this
+	public HashSet<string> GooglePurchases = new();   // Google purchases (their JSON) already credited
 	public bool Busy;   // server full: every page answers -1042 (Config.SERVER_FULL)
 	public int NextNo = 2000, NextSeq = 100;
 

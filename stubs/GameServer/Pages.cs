@@ -31,7 +31,7 @@ public partial class Server
 	void NewDay(Member m)
 	{
 		if (m.QuestDay == DateTime.Today) return;
-		m.QuestDay = DateTime.Today; m.SilverToday = m.FriendsToday = 0; m.FreeInvites = 1; m.RewardsToday.Clear();
+		m.QuestDay = DateTime.Today; m.SilverToday = m.FriendsToday = m.FreeInvites = 0; m.RewardsToday.Clear();
 	}
 
 	XElement Char(Member m)
@@ -115,6 +115,7 @@ public partial class Server
 		var m = Data.Member(r.S("user_id"));
 		if (m == null) return Err(NoId);
 		if (m.Password != r.S("user_password")) return Err(BadPassword);
+		if (m.Step >= 3 && r.S("phone") != "" && m.Phone == "") m.Phone = r.S("phone");
 		var info = E("member_info", User(m), E("auth_code", m.AuthCode), E("reg_date", T(m.RegDate)));
 		if (m.Step < 3) return Err(m.Step == 1 ? JoinStep2 : JoinStep3, info);
 		m.AuthCode = Rnd.Next(100000, 999999);
@@ -123,7 +124,6 @@ public partial class Server
 		if (m.LastLogin.Date != DateTime.Today) m.LoginCount = m.LastLogin.Date == DateTime.Today.AddDays(-1) ? m.LoginCount % 6 + 1 : 1;
 		if (m.LoginCount == 0) m.LoginCount = 1;
 		m.LastLogin = DateTime.Now; m.LoggedIn = true;
-		if (r.S("phone") != "" && m.Phone == "") m.Phone = r.S("phone");
 		return Ok(info, Char(m), Data.Version, Data.Settings, Rows("banner_image_list_info", "banner_image_info", "BANNER_IMAGE_INFO", Data.Banners),
 			Rows("notice_list_info", "notice_info", "NOTICE_INFO", Data.Notices.Where(n => (string)n.Attribute("system") == "Y")),
 			E("message_info", E("message", $"Welcome back, {m.Name}!")));
@@ -133,7 +133,7 @@ public partial class Server
 	{
 		if (Data.Members.Exists(x => x.Id == r.S("user_id"))) return Err(IdTaken);
 		var m = new Member { No = ++Data.NextNo, Id = r.S("user_id"), Password = r.S("user_password"), Udid = r.S("user_udid"), Step = 1, Life = LifeMax,
-			Gem = 10, Coin = 500, FreeInvites = 1, RegDate = DateTime.Now, LastLogin = DateTime.MinValue };
+			Gem = 10, Coin = 500, RegDate = DateTime.Now, LastLogin = DateTime.MinValue };
 		m.CharacterNo = (m.No + 50000).ToString();
 		m.Items[4] = 3;
 		Data.Members.Add(m);
@@ -195,7 +195,7 @@ public partial class Server
 		if (FriendCount(m) >= FriendSlots) return Err(InviteFull);
 		switch (r.S("invite_item_sort"))
 		{
-			case "F": if (m.FreeInvites < 1) return Err(InviteFull); m.FreeInvites--; break;
+			case "F": NewDay(m); if (m.FreeInvites > 0) return Err(InviteFull); m.FreeInvites++; break;
 			case "P": break;
 			default: if (m.Items[4] < 1) return Err(InviteFull); m.Items[4]--; break;
 		}
@@ -319,13 +319,21 @@ public partial class Server
 	object[] BuyLifeByGem(Req r, Member m) => BuyByGem(r, m, ShopLife);
 	object[] BuyCoinByGem(Req r, Member m) => BuyByGem(r, m, ShopCoin);
 
-	// a Google Play purchase: the billing stand-in never pays unless Data.PurchasesPay is set
+	// a Google Play purchase is paid when the billing stand-in signed it (hex SHA-256 of its JSON and GooglePlayKey), for this SKU, once
+	public const string GooglePlayKey = "wedate-google-play-key";
+	bool GooglePaid(Req r, string sku)
+	{
+		string json = r.S("json_data");
+		return r.S("signature") == Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(json + GooglePlayKey)))
+			&& json.Contains($"\"productId\":\"{sku}\"") && Data.GooglePurchases.Add(json);
+	}
+
 	object[] BuyGemByCash(Req r, Member m)
 	{
-		if (!Data.PurchasesPay) return Err(NotPaid);
 		string sku = r.S("json_data").Split('"').SkipWhile(s => s != "productId").Skip(2).FirstOrDefault() ?? "";
 		var it = Data.Items.Find(i => (string)i.Element("item_note") == sku);
 		if (it == null) return Err(NoItem);
+		if (!GooglePaid(r, sku)) return Err(NotPaid);
 		Grant(m, it);
 		return Ok(Char(m));
 	}
@@ -347,7 +355,7 @@ public partial class Server
 		if (o == null) return Err(NoItem);
 		if (o.State == "P")
 		{
-			if (!Data.PurchasesPay) { o.State = "F"; return Err(NotPaid); }
+			if (!GooglePaid(r, o.Sku)) { o.State = "F"; return Err(NotPaid); }
 			o.State = "O";
 			Grant(m, Data.Item(o.ItemIndex));
 		}
@@ -611,7 +619,7 @@ public partial class Server
 		var head = EventX("x", ev, m, true).Element("event_header_subscript_info");
 		int remain = V(head, "remain_count");
 		var subs = ev.Elements("EVENT_SUBSCRIPT_INFO").ToList();
-		int seq = r.I("event_seq_no") > 0 ? r.I("event_seq_no") : subs.FindIndex(s => V(s, "subscript_need_count") <= remain);
+		int seq = r.I("event_seq_no");
 		if (seq < 0 || seq >= subs.Count || V(subs[seq], "subscript_need_count") > remain) return Err(EventShort);
 		Data.Subscriptions.Add((m.No, (long)ev.Element("event_no"), seq));
 		return Ok();
@@ -703,14 +711,12 @@ public partial class Server
 			E("last_login_time", T(m.LastLogin)), E("server_current_time", T(DateTime.Now))));
 	}
 
-	// ---- PAYLETTER (billing answers unpaid: balance 0, no history, every purchase refused; BILLPARAM checked)
+	// ---- PAYLETTER (billing answers unpaid: balance 0, a purchase refused unless a test sets Data.PurchasesPay; BILLPARAM checked)
 	const string PlKey = "wedate-payletter-key";
 	static bool Bill(Req r, string data) => r.S("BILLPARAM").ToLower() == Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.ASCII.GetBytes(data + PlKey))).ToLower();
 	static object[] Pl(int code, params object[] more) => new object[] { E("RETCODE", E("error_no", code)) }.Concat(more).Append(E("ERRMSG", code == 0 ? "" : code == BadBill ? "Invalid BILLPARAM" : "Not enough balance")).ToArray();
 	object[] GetBalance(Req r) => Pl(Bill(r, r.S("USERID")) ? 0 : BadBill, E("CASHTOTAL", 0), E("CASHREAL", 0));
-	object[] GetCashList(Req r) => Pl(0, E("LISTRESULT"));
-	object[] ItemPurchase(Req r) => Pl(Bill(r, r.S("USERID") + (r.Form.ContainsKey("CHARGENO") ? r.S("CHARGENO") : r.S("ITEMID") + r.S("GAMECODE") + r.S("CHARGEMENT"))) ? NoGem : BadBill,
+	object[] ItemPurchase(Req r) => Pl(Bill(r, r.S("USERID") + (r.Form.ContainsKey("CHARGENO") ? r.S("CHARGENO") : r.S("ITEMID") + r.S("GAMECODE") + r.S("CHARGEMENT"))) ? (Data.PurchasesPay ? 0 : NoGem) : BadBill,
 		E("CASHTOTAL", 0), E("CASHREAL", 0));
-	object[] CnlPurchase(Req r) => Pl(NoItem);
 	object[] GetItemList(Req r) => Bill(r, r.S("GAMECODE")) ? Pl(0, Fix(E("LISTRESULT", Data.Items.Select(i => new XElement("ITEM_TABLE_INFO", i.Elements()))))) : Pl(BadBill);
 }

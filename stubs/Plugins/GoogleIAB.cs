@@ -12,6 +12,9 @@ public class GoogleIAB
 	// Test hook: the next purchaseProduct is paid and succeeds. Only a test calls this; nothing else makes a purchase succeed.
 	public static void TestMakeNextPurchaseSucceed() { s_nextPaid = true; }
 
+	// A new app start: billing not set up yet; Google keeps no purchase from another run here.
+	internal static void Reset() { s_billing = s_nextPaid = false; s_owned.Clear(); }
+
 	public static void init(string publicKey) { s_billing = true; Debug.Log("GoogleIAB.init: billing supported"); }
 
 	public static void queryInventory(string[] skus)
@@ -78,7 +81,7 @@ public class GooglePurchase
 {
 	public string productId, developerPayload, orderId, purchaseToken, originalJson, signature;
 
-	// A test purchase: Google's purchase JSON, unsigned (no Google key here).
+	// A test purchase: Google's purchase JSON, signed with the key the server stand-in checks (hex SHA-256 of JSON and key).
 	public GooglePurchase(string sku, string payload)
 	{
 		productId = sku;
@@ -87,6 +90,6 @@ public class GooglePurchase
 		purchaseToken = Guid.NewGuid().ToString("N");
 		originalJson = "{\"orderId\":\"" + orderId + "\",\"productId\":\"" + sku + "\",\"purchaseTime\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
 			+ ",\"purchaseState\":0,\"developerPayload\":\"" + payload + "\",\"purchaseToken\":\"" + purchaseToken + "\"}";
-		signature = "";
+		signature = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(originalJson + "wedate-google-play-key")));
 	}
 }

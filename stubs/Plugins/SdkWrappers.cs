@@ -26,11 +26,6 @@ public class TapjoyMgr
 	static readonly TapjoyMgr s_instance = new TapjoyMgr();
 	public static TapjoyMgr getInstance() { return s_instance; }
 
-	// The offerwall is not shown; its offer reports completed, and the reward is claimed as the rewarded video's is (MemberItemSend).
-	public void ShowOffer()
-	{
-		Debug.Log("Tapjoy: offerwall (nothing shown), offer completed");
-		GlobalMgr.instance.GetClientMgr().DoTapjoyReward(0, 0, 1, OnRewardResult);
-	}
-	void OnRewardResult(bool bSuccess, string strError) { Debug.Log("Tapjoy: reward " + (bSuccess ? "received" : "failed " + strError)); }
+	// The offerwall is not shown and pays nothing, like the other ad stand-ins.
+	public void ShowOffer() { Debug.Log("Tapjoy: offerwall (nothing shown)"); }
 }

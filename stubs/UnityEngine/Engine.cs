@@ -55,6 +55,7 @@ namespace UnityEngine
 			TouchScreenKeyboard.s_last = null;
 			Input.s_keyFrame = -1;
 			Resources.s_cache.Clear();
+			global::GoogleIAB.Reset();
 			Log.Clear();
 		}
 

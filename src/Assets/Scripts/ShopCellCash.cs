@@ -206,7 +206,7 @@ public class ShopCellCash : MonoBehaviour
 						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform, -5f);
 						break;					
 					default:
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform, -5f);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -5f);
 						break;
 				}
 			}
@@ -233,7 +233,7 @@ public class ShopCellCash : MonoBehaviour
 						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strError, null, transform, -5f);
 						break;					
 					default:
-						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, strError, null, transform, -5f);
+						Tools.ShowCommonPopupSmall (UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -5f);
 						break;
 				}
 			}

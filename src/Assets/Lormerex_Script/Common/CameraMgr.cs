@@ -9,6 +9,8 @@ public class CameraMgr : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
+			while(m_popups.Count > 0 && (m_popups.Peek() == null || !m_popups.Peek().gameObject.activeInHierarchy))
+				m_popups.Pop();
 			if(m_popups.Count > 0)
 			{
 				m_popups.Peek().OnEscape();
@@ -30,7 +32,8 @@ public class CameraMgr : MonoBehaviour
 
 	public void PushPopup(UIPopup popup)
 	{
-		m_popups.Push(popup);
+		if(m_popups.Count == 0 || m_popups.Peek() != popup)
+			m_popups.Push(popup);
 	}
 
 	public UIPopup PopPopup()

@@ -23,5 +23,6 @@ public class UIGame : MonoBehaviour
 	/// </param>
 	public void UpdateRemainCount(int count)
 	{
+		m_txtRemainCount.Text = Tools.FormatNumber(count);
 	}
 }

@@ -1182,6 +1182,8 @@ public class ClientMgr : MonoBehaviour
 				del( true, string.Empty );
 				return;
 			}
+			del( false, error.ToString() );
+			return;
 		}
 
 		del( false, string.Empty );

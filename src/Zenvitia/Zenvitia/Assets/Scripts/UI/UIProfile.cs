@@ -296,7 +296,10 @@ public class UIProfile : UIPopup
 	{
 		UIEditKeyword popupEditKeyword = (Instantiate(Resources.Load("Profile/pref/popup/prefPopupEditKeyword")) as GameObject).GetComponent<UIEditKeyword>();
 		popupEditKeyword.m_uiProfile = this;
-		popupEditKeyword.ShowPopup(keyword, new KeywordIinfo());
+		KeywordIinfo keywordInfo = new KeywordIinfo();
+		for (int i=0;i<KeywordIinfo.MAX_ANSWER_COUNT;i++)
+			keywordInfo.m_answer[i] = string.Empty;
+		popupEditKeyword.ShowPopup(keyword, keywordInfo);
 	}
 
 	public void OnCertDesc()
