@@ -319,13 +319,13 @@ public partial class Server
 	object[] BuyLifeByGem(Req r, Member m) => BuyByGem(r, m, ShopLife);
 	object[] BuyCoinByGem(Req r, Member m) => BuyByGem(r, m, ShopCoin);
 
-	// a Google Play purchase is paid when the billing stand-in signed it (hex SHA-256 of its JSON and GooglePlayKey), for this SKU, once
-	public const string GooglePlayKey = "wedate-google-play-key";
+	// a Google Play purchase is paid when the billing stand-in signed it with GoogleSign, for this SKU, once
+	const string GooglePlayKey = "wedate-google-play-key";
+	public static string GoogleSign(string json) => Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(json + GooglePlayKey)));
 	bool GooglePaid(Req r, string sku)
 	{
 		string json = r.S("json_data");
-		return r.S("signature") == Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(json + GooglePlayKey)))
-			&& json.Contains($"\"productId\":\"{sku}\"") && Data.GooglePurchases.Add(json);
+		return r.S("signature") == GoogleSign(json) && json.Contains($"\"productId\":\"{sku}\"") && Data.GooglePurchases.Add(json);
 	}
 
 	object[] BuyGemByCash(Req r, Member m)

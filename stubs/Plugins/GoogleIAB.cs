@@ -81,7 +81,7 @@ public class GooglePurchase
 {
 	public string productId, developerPayload, orderId, purchaseToken, originalJson, signature;
 
-	// A test purchase: Google's purchase JSON, signed with the key the server stand-in checks (hex SHA-256 of JSON and key).
+	// A test purchase: Google's purchase JSON, signed as the server stand-in checks it (GameServer.Server.GoogleSign).
 	public GooglePurchase(string sku, string payload)
 	{
 		productId = sku;
@@ -90,6 +90,6 @@ public class GooglePurchase
 		purchaseToken = Guid.NewGuid().ToString("N");
 		originalJson = "{\"orderId\":\"" + orderId + "\",\"productId\":\"" + sku + "\",\"purchaseTime\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
 			+ ",\"purchaseState\":0,\"developerPayload\":\"" + payload + "\",\"purchaseToken\":\"" + purchaseToken + "\"}";
-		signature = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(originalJson + "wedate-google-play-key")));
+		signature = GameServer.Server.GoogleSign(originalJson);
 	}
 }
