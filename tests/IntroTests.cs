@@ -218,7 +218,11 @@ public class IntroTests : GameTest
 		Engine.Run(1);
 		join.OnGenderF();
 		join.OnInputBirthdayY(); Pick("1999");
-		join.OnInputBirthdayM(); Pick("07");
+		join.OnInputBirthdayM();
+		var months = Wait<UIScrollSelector>();
+		Engine.Run(0.5f);
+		Assert.Equal("12", months.m_list.GetItem(0).GetComponent<UIScrollSelectorCell>().m_txt.Text);   // the month picker is asked for last month first
+		Pick("07");
 		join.OnInputBirthdayD(); Pick("21");
 		join.OnInputAddr1(); Pick(GlobalMgr.instance.m_address.GetAddr1(1));
 		join.OnInputAddr2(); Pick(GlobalMgr.instance.m_address.GetAddr2(1, 2));

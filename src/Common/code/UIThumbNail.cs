@@ -30,6 +30,7 @@ public class UIThumbNail : MonoBehaviour
 		Init();
 		m_tryCount = 0;
 		m_strURL[0] = strURL;
+		m_strURL[1] = null;
 
 		m_bNeedLoad = true;
 	}

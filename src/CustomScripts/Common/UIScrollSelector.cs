@@ -116,7 +116,7 @@ public class UIScrollSelector : UIPopup
 		{
 			for( int seq=codeCount-1; 0 <= seq; seq-- )
 			{
-				UIListItem item = (UIListItem)m_list.CreateItem( pref, 0 );
+				UIListItem item = (UIListItem)m_list.CreateItem( pref );
 				m_cell[ seq ] = item.GetComponent< UIScrollSelectorCell >();
 				m_cell[ seq ].Set( seq, seq, strDesc[ seq ], this );
 			}
@@ -174,6 +174,7 @@ public class UIScrollSelector : UIPopup
 	
 	private void Close()
 	{
+		m_bInit = false;
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_POPUP_CLOSE );
 		
 		m_global.PopPopup();

@@ -185,6 +185,7 @@ public class UICommonPopupSmall : UIPopup
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_POPUP_CLOSE );
 		
 		animation.Play( "PopupDisappearVertical" );
+		m_btnOK.controlIsEnabled = m_btnYes.controlIsEnabled = m_btnNo.controlIsEnabled = false;
 		Destroy( gameObject, 0.5f );
 	}
 	

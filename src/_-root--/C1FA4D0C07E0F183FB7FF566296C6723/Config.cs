@@ -142,7 +142,7 @@ public class ErrorMsg {
         for (int i = 0; i < size; i++)
         {
             string[] aryData = aryLine[i].Split(new string[] { "\t" }, System.StringSplitOptions.None);
-            if (aryData.Length != 2) break;
+            if (aryData.Length != 2) continue;
 
             m_code.Add(aryData[0].Trim(), aryData[1].Trim());
         }

@@ -311,7 +311,7 @@ public class GlobalMgr{
 
 	public void Show_And_HideFooter(bool Show)
 	{
-		GameObject prefFooter = GameObject.Find("prefFooter");
+		GameObject prefFooter = GameObject.Find(FOOTER_NAME);
 		if(prefFooter != null)
 		{
 			prefFooter.SetActive(Show);

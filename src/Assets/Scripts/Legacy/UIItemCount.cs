@@ -15,7 +15,7 @@ public class UIItemCount : MonoBehaviour
 	public PackedSprite[] m_num = new PackedSprite[MAX_CIPHER];
 	public SimpleSprite[] m_BG = new SimpleSprite[MAX_CIPHER];
 
-	private int m_lastVal = 0;
+	private int m_lastVal = -1;
 
 	public void SetNum(int num)
 	{

@@ -151,7 +151,7 @@ public class Tools
             return string.Empty;
         }
 
-        int nIndexEnd = strMsg.IndexOf("]");
+        int nIndexEnd = strMsg.IndexOf("]", nIndexBegin);
         if( nIndexEnd < 0 )
         {
             return string.Empty;
@@ -1383,7 +1383,7 @@ public class Tools
 	{
 		if( attribute == null )
 		{
-			return 0 ;
+			return defaultValue ;
 		}
 
         return GetIntVal(attribute.InnerText.Trim(), defaultValue );
@@ -1439,7 +1439,7 @@ public class Tools
     {
         if (node == null)
         {
-            return 0;
+            return defaultValue;
         }
         return GetIntVal(node.InnerText.Trim(), defaultValue);
     }

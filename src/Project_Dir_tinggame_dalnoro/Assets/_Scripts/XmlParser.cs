@@ -1237,7 +1237,6 @@ public class XmlParser
 
         int result = 0;
         strOutput = string.Empty;
-        this.m_global.m_faqList.Clear();
         foreach (XmlNode node in _NodeChildren)
         {	
             switch(node.Name)

@@ -880,7 +880,7 @@ public class ClientMgr : MonoBehaviour
 		Tools.AddParam( www, "auth_code", 		GetGlobalMgr().m_myInfo.m_authCode);
 		Tools.AddParam( www, "service_sort",	"A"								);
 		
-		m_downLoader.Download( pageUrl, OnGetProfileResult, www, delSeq);
+		m_downLoader.Download( pageUrl, OnUpdateProfileResult, www, delSeq);
 	}
 	
 	public void OnUpdateProfileResult( bool bSuccss, WWW www, int delSeq)
@@ -921,7 +921,7 @@ public class ClientMgr : MonoBehaviour
 		Tools.AddParam( www, "question_answer_4", 	keyword.m_answer[3]							);
 
 		Tools.AddParam( www, "service_sort",		"A"											);
-		m_downLoader.Download( pageUrl, OnGetProfileResult, www, delSeq);
+		m_downLoader.Download( pageUrl, OnUpdateKeywordProfileResult, www, delSeq);
 	}
 	
 	public void OnUpdateKeywordProfileResult( bool bSuccss, WWW www, int delSeq)

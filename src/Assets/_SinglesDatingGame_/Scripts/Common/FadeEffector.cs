@@ -135,7 +135,7 @@ public class FadeEffector: MonoBehaviour
 		
 		if(fDeltaTime >= 1.0f)
 		{
-			m_color.a = 0.0f;
+			m_color.a = 0.75f;
 			SetColor();			
 			SetState(FADE_STATE.FDS_NONE);
 			return;

@@ -63,7 +63,7 @@ public class FadeInOutLoop : MonoBehaviour {
 	private void FadeAni()
 	{
 
-		float tempCur	= 2 * Mathf.PI * (m_curTime - m_startTime) / ANI_TIME - Mathf.PI / 2 / ANI_TIME;
+		float tempCur	= 2 * Mathf.PI * (m_curTime - m_startTime) / ANI_TIME - Mathf.PI / 2;
 		
 		float fProgress = Mathf.Sin(tempCur)*0.5f + 0.5f;
 		

@@ -23,6 +23,7 @@ class AES2
 		rijndael.Padding = PaddingMode.PKCS7;
 		rijndael.KeySize = AES2_KEY_SIZE;
 		rijndael.BlockSize = AES2_BLOCK_SIZE;
+		rijndael.IV = new byte[16];				// 고정 IV (0): 다른 인스턴스/기기에서도 복호화 가능
 	}
 	
 	// 목적 : C#에서 AES2로 암호화가 가능하게 하려고
@@ -35,7 +36,9 @@ class AES2
 		}
 		
 		lstrKey = lstrKey.PadRight(32, '\0');         // 한글 포함 
-		rijndael.Key   = Encording.GetBytes(lstrKey); // 안드로이드와 동일
+		byte[] lbytKey = new byte[32];
+		Array.Copy(Encording.GetBytes(lstrKey), lbytKey, 32);	// 바이트 기준 32바이트로 자름
+		rijndael.Key   = lbytKey; // 안드로이드와 동일
 	}
 	
 	// 목적 : C#의 문자열 암호화, Byte[]로 내보내면 DB인서트할 때 바이트가 0이면 문제가 생겨서 HEX로 바꿈.
@@ -65,7 +68,10 @@ class AES2
 			lstrResult = string.Empty;
 		}
 		finally	
-		{}
+		{
+			if (lobjCryptoTransform != null)
+				lobjCryptoTransform.Dispose();
+		}
 		return lstrResult;
 	}
 
@@ -91,7 +97,10 @@ class AES2
 			lstrResult = null;
 		}
 		finally	
-		{}
+		{
+			if (lobjCryptoTransform != null)
+				lobjCryptoTransform.Dispose();
+		}
 		
 		return lstrResult;
 	}
@@ -125,7 +134,10 @@ class AES2
 			lstrResult = string.Empty;
 		}
 		finally	
-		{}
+		{
+			if (lobjCryptoTransform != null)
+				lobjCryptoTransform.Dispose();
+		}
 		return lstrResult;
 	}
 
@@ -152,7 +164,10 @@ class AES2
 			lstrResult = string.Empty;
 		}
 		finally	
-		{}
+		{
+			if (lobjCryptoTransform != null)
+				lobjCryptoTransform.Dispose();
+		}
 
 		return lstrResult;
 	}
