@@ -194,6 +194,10 @@ public class IntroTests : GameTest
 		Engine.TypeInto(1, "wrongpass");
 		Engine.Run(1);
 		login.OnLogin();
+		Popup(-1010102);
+		Engine.TypeInto(0, "typed@over.message");   // no field is drawn over the message to take typing
+		Engine.Run(1);
+		Assert.Equal("tester@wedate.com", Setting.instance.m_ID);
 		Ok(-1010102);
 		Assert.NotNull(Find<UILogin>());
 		Assert.False(Find<IntroMgr>().m_btnGoNext.gameObject.activeSelf);
@@ -384,7 +388,14 @@ public class IntroTests : GameTest
 	[Fact]
 	public void GuestPlaysASamplePhotoAndTheResultAsksToJoin()
 	{
-		ShowIntro().OnGuestLogin();
+		var intro = ShowIntro();
+		Server.Data.Busy = true;   // a guest game the server refuses: its message, no gender choice, not a guest
+		intro.OnGuestLogin();
+		Ok(-1042);
+		Assert.Null(Find<PopupSelectGender>());
+		Assert.False(GlobalMgr.instance.m_bGuestLogin);
+		Server.Data.Busy = false;
+		intro.OnGuestLogin();
 		var pick = Wait<PopupSelectGender>();
 		Engine.Run(1);
 		pick.m_btnF.Press();

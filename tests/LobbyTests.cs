@@ -112,6 +112,7 @@ public class LobbyTests : GameTest
 			Engine.Run(1);
 			Assert.Equal(new[] { tab == 0, tab == 1, tab == 2 }, lobby.m_uiMode.Select(m => m.gameObject.activeSelf));
 			Assert.Equal(tab, Setting.instance.m_lastSelectedMode);
+			Assert.Equal(tab, lobby.m_modeSelector.GetSelectedMode());
 		}
 		Assert.IsType<UIGameModeSilver>(lobby.m_uiMode[0]);
 		Engine.PressKey(KeyCode.Escape);   // the closed panels are passed: back asks to quit

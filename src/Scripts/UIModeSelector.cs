@@ -52,6 +52,7 @@ public class UIModeSelector : MonoBehaviour
 
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_TAB);
 
+		m_selectedMode = selected;
 		m_lobbyMgr.OnSelectMode(selected, bEffect);
 
 		m_setting.m_lastSelectedMode = selected;

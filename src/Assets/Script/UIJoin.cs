@@ -397,8 +397,6 @@ public class UIJoin : UIPopup
 
 	public void OnJoin2Result(bool bSuccess, string strError)
 	{
-		StartCoroutine(coShowGUI());
-
 		Tools.ClosePopupLoading();
 
 		if (bSuccess)

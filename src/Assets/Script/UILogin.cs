@@ -193,7 +193,6 @@ public class UILogin : UIPopup {
 	public void OnLoginResult(bool bSuccess, string strError)
 	{
 		Tools.ClosePopupLoading();
-		StartCoroutine(coShowGUI());
 
 		if (bSuccess)
 		{

@@ -78,6 +78,8 @@ public class PopupFacebookLike : MonoBehaviour {
 		
 		if(m_bFaceBookLike_Reward_Complete)
 		{
+			if (null != m_del)
+				m_del();
 			DestroyImmediate(gameObject);
 		}
 	}
@@ -122,6 +124,11 @@ public class PopupFacebookLike : MonoBehaviour {
 			Setting setting = Setting.instance;
 			setting.m_hideInfo[(int)Setting.eHIDE_INFO.HI_FACEBOOK_LIKE] = System.DateTime.Now;
 			setting.Save();
+		}
+		else
+		{
+			Setting.instance.m_hideInfo[(int)Setting.eHIDE_INFO.HI_FACEBOOK_LIKE] = System.DateTime.MinValue;
+			Setting.instance.Save();
 		}
 	}
 

@@ -75,6 +75,8 @@ public class PopupOpenEvent : MonoBehaviour {
 		
 		if(m_bOpenEvent_Reward)
 		{
+			if (null != m_del)
+				m_del();
 			DestroyImmediate(gameObject);
 		}	
 
@@ -105,7 +107,7 @@ public class PopupOpenEvent : MonoBehaviour {
 		
 		else
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu mendapatkan item", null, transform, -10);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -10);
 		}
 		
 		Close();
@@ -127,6 +129,11 @@ public class PopupOpenEvent : MonoBehaviour {
 			Setting setting = Setting.instance;
 			setting.m_hideInfo[(int)Setting.eHIDE_INFO.HI_ZENVATEC_LIKE] = System.DateTime.Now;
 			setting.Save();
+		}
+		else
+		{
+			Setting.instance.m_hideInfo[(int)Setting.eHIDE_INFO.HI_ZENVATEC_LIKE] = System.DateTime.MinValue;
+			Setting.instance.Save();
 		}
 	}
 	

@@ -107,6 +107,11 @@ public class PopupProfile : MonoBehaviour {
 			setting.m_hideInfo[(int)Setting.eHIDE_INFO.HI_PROFILE] = System.DateTime.Now;
 			setting.Save();
 		}
+		else
+		{
+			Setting.instance.m_hideInfo[(int)Setting.eHIDE_INFO.HI_PROFILE] = System.DateTime.MinValue;
+			Setting.instance.Save();
+		}
 	}
 
 	public void 	Close()

@@ -73,6 +73,8 @@ public class PopupReview : MonoBehaviour {
 		
 		if(m_bReview_Reward_Complete)
 		{
+			if (null != m_del)
+				m_del();
 			DestroyImmediate(gameObject);	
 		}		
 	}
@@ -107,13 +109,11 @@ public class PopupReview : MonoBehaviour {
 
 			m_lobby.m_checkPopupIndex = -1;
 			PlayerPrefs.SetInt("Lobby_CheckPopup_Index", m_lobby.m_checkPopupIndex);
-			
-			DestroyImmediate(gameObject);
 		}
 		
 		else
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu mendapatkan item", null, transform, -1);	
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -1);	
 		}
 		Close();
 	}
@@ -137,6 +137,11 @@ public class PopupReview : MonoBehaviour {
 			Setting setting = Setting.instance;
 			setting.m_hideInfo[(int)Setting.eHIDE_INFO.HI_REVIEW] = System.DateTime.Now;
 			setting.Save();
+		}
+		else
+		{
+			Setting.instance.m_hideInfo[(int)Setting.eHIDE_INFO.HI_REVIEW] = System.DateTime.MinValue;
+			Setting.instance.Save();
 		}
 	}
 	

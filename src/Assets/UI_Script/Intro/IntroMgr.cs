@@ -217,6 +217,12 @@ public class IntroMgr : MonoBehaviour {
 	}
 
 	public void OnGuestLoginResult(bool bSuccess, string strError) {
+		if(false == bSuccess) {
+			Tools.ClosePopupLoading();
+			m_global.m_bGuestLogin = false;
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, this.transform, GC_GAP);
+			return;
+		}
 		m_global.EnableInput(false);
 
 		Tools.ClosePopupLoading();

@@ -91,10 +91,11 @@ public class PopupBanner : UIPopup {
 		if(bSuccess) {
 			Tools.CheckDirectory(m_strBannerLocalPath);
 
-			FileStream file = Tools.SafeOpenFile(m_strBannerLocalPath);
-			file.Write(www.bytes, 0, www.bytes.Length);
-			file.Flush();
-			file.Close();
+			using(FileStream file = Tools.SafeOpenFile(m_strBannerLocalPath)) {
+				file.Write(www.bytes, 0, www.bytes.Length);
+				file.Flush();
+				file.Close();
+			}
 
 			ShowBanner();
 		}

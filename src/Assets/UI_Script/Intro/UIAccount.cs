@@ -166,8 +166,6 @@ public class UIAccount : UIPopup {
 		m_goPopup.transform.localScale = new Vector3(0.0f, 0.0f, 1f);
 
 		name = "PopupAccount";
-
-		m_global.AddPopup(this);
 	}
 	private IEnumerator coOpen() {
 		m_global.AddPopup(this);

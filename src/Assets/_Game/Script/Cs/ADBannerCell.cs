@@ -70,12 +70,13 @@ public class ADBannerCell : MonoBehaviour {
 		if(bSuccess)
 		{
 			Tools.CheckDirectory(m_strBannerLocalPath);
-			FileStream	writeAssetBundle	= Tools.SafeOpenFile(m_strBannerLocalPath);
-
-			writeAssetBundle.Write(www.bytes, 0, www.bytes.Length);
-			
-			writeAssetBundle.Flush();
-			writeAssetBundle.Close();
+			using (FileStream	writeAssetBundle	= Tools.SafeOpenFile(m_strBannerLocalPath))
+			{
+				writeAssetBundle.Write(www.bytes, 0, www.bytes.Length);
+				
+				writeAssetBundle.Flush();
+				writeAssetBundle.Close();
+			}
 			
 			ShowBanner();
 		}

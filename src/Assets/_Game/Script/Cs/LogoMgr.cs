@@ -39,9 +39,10 @@ public class LogoMgr : UIPopup
 	
 	void OnApplicationPause(bool paused) 
 	{
-        if(!paused)
+        if(!paused && m_popupServerMaintenance.gameObject.activeSelf)
 		{
 			m_popupServerMaintenance.gameObject.SetActive(false);
+			DoCheck();
 		}
     }
 	
