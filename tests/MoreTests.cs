@@ -37,6 +37,8 @@ public class MoreTests : GameTest
 	[Fact]
 	public void Events()
 	{
+		// the attendance event (302) gets a second entry row
+		Server.Data.Events[1].Add(new System.Xml.Linq.XElement("EVENT_SUBSCRIPT_INFO", new System.Xml.Linq.XElement("subscript_need_count", 1)));
 		var more = OpenMore();
 		more.m_btnEvent.Press();
 		var events = more.m_uiEvent;
@@ -44,13 +46,13 @@ public class MoreTests : GameTest
 		Assert.True(events.m_imgNoData.IsHidden());
 		var item = OpenDetail(events).m_item;
 		Assert.Equal("1", item.m_txtRemain.Text);
-		var btn = item.m_bg.transform.FindChild("Subscript_0").GetComponent<EventDetailSubscriptCell>().m_btnSubscript;
-		btn.Press();
+		item.m_bg.transform.FindChild("Subscript_1").GetComponent<EventDetailSubscriptCell>().m_btnSubscript.Press();
 		Assert.Equal("You have entered the event. Good luck!", Popup().m_txt1.Text);
-		Assert.Contains((1001, 302L, 0), Server.Data.Subscriptions);
+		Assert.Equal((1001, 302L, 1), Server.Data.Subscriptions.Single());
 		Assert.True(Until(() => item.m_txtRemain.Text == "0"));
 		Engine.Run(1);
-		btn = item.m_bg.transform.FindChild("Subscript_0").GetComponent<EventDetailSubscriptCell>().m_btnSubscript;
+		Assert.Equal("1", item.m_bg.transform.FindChild("Subscript_1").GetComponent<EventDetailSubscriptCell>().m_txtCount.Text);
+		var btn = item.m_bg.transform.FindChild("Subscript_0").GetComponent<EventDetailSubscriptCell>().m_btnSubscript;
 		Assert.False(btn.controlIsEnabled);
 		btn.Press();
 		Engine.Run(1);
@@ -320,6 +322,7 @@ public class MoreTests : GameTest
 			Assert.Contains((1001, "01011110002"), Server.Data.SmsSent);
 			Assert.False(sms.m_cell[1].m_btn.controlIsEnabled);
 			Assert.True(sms.m_cell[0].m_btn.controlIsEnabled);
+			Assert.True(Until(() => PopupText() == "Bob: the invitation SMS has been sent."));
 			Popup().m_btnOK.Press();
 			sms.OnClickBanner();
 			Status(2).m_btnX.Press();
@@ -327,9 +330,15 @@ public class MoreTests : GameTest
 			sms.m_btnClose.Press();
 			Assert.True(Until(() => Find<PopupSMSInvitation>() == null));
 
+			System.IO.File.AppendAllText(file, "Zed\t-\n");
 			sms = OpenInvitation(more, 2);
 			Assert.Equal("Bob", sms.m_cell[1].m_txtName.Text);
 			Assert.False(sms.m_cell[1].m_btn.controlIsEnabled);
+			sms.m_tab.m_btn[4].Press();
+			sms.m_cell.First(c => c.m_txtName.Text == "Zed").m_btn.Press();
+			Popup().m_btnYes.Press();
+			Assert.True(Until(() => PopupText() == "No member matches the information you entered."));
+			Assert.Equal(1, Server.Data.SmsSent.Count);
 			NoErrors();
 		}
 		finally
@@ -341,7 +350,7 @@ public class MoreTests : GameTest
 	[Fact]
 	public void FacebookNotLoggedIn()
 	{
-		Server.Data.Member(1001).FbInvites = 3;
+		Server.Data.Member(1001).FbInvites = 10;
 		var account = OpenAccount();
 		var footer = Find<UIFooter>();
 		var fb = footer.transform.FindChild("btn_4").GetComponent<UIButton>();
@@ -361,8 +370,11 @@ public class MoreTests : GameTest
 
 		footer.transform.FindChild("btn_2").GetComponent<UIButton>().Press();
 		Assert.True(Until(() => Application.loadedLevelName == "Friend"));
-		Assert.True(Until(() => GlobalMgr.instance.m_myCharInfo.m_FaceBookInviteTotalCount == 3));
+		Assert.True(Until(() => GlobalMgr.instance.m_myCharInfo.m_FaceBookInviteTotalCount == 10));
 		Assert.Single(Engine.Log, l => l.EndsWith("/EventInfo"));
+		var status = Tools.ShowPopupFaceBookInvitationStatus(Find<UIFriend>().transform, 99f, false);
+		Assert.True(Until(() => status.m_btnX.scriptWithMethodToInvoke != null));
+		Assert.Equal(2, status.m_stamp.Count(x => !x.IsHidden()));
 		NoErrors();
 	}
 }

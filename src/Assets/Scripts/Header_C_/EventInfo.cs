@@ -38,6 +38,7 @@ public class GameObjectPool {
 	public void Dispose()
 	{
 		m_pool.Clear();
+		GameObject.Destroy(m_parent);
 		Tools.ClearMemory();
 	}
 }
@@ -90,7 +91,7 @@ public class EventSubscriptInfo
 			switch(xel.Name) 
 			{
 				case "event_seq_no":
-					m_key = 0;
+					m_key = Tools.GetIntVal(xel);
 					break;
 				case "subscript_need_count":
 					m_needCount = Tools.GetIntVal(xel);

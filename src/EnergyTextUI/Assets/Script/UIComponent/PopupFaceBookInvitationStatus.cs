@@ -48,7 +48,7 @@ public class PopupFaceBookInvitationStatus : UIPopup
 
 		
 		m_txtCount.Text = m_global.m_myCharInfo.m_FaceBookInviteTotalCount.ToString();
-		
+		m_achieveCount = FaceBookInviteAchievement.CheckAchieveCount( m_global.m_myCharInfo.m_FaceBookInviteTotalCount );
 		for(int i=0; i<FaceBookInviteAchievement.MAX_ACHIEVEMEXT; ++i)
 		{
 			m_stamp[i].Hide(true);

@@ -106,12 +106,12 @@ public class PopupSMSInvitation : UIPopup
 		if(bSuccess)
 		{
 			string msg = m_sentInfo.m_strName + Tools.GetErrorMsg(1082100);
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Terimakasih", null, transform, -10);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, msg, null, transform, -10);
 			m_contactMgr.AddSentList(m_sentInfo);
 		}
 		else
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu mendapatkan item", null, transform, -10);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -10);
 		}
 		SetPage();
 		

@@ -113,7 +113,7 @@ public class PopupSMSInvitationStatus : UIPopup
 		}
 		else
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu mendapatkan item", null, transform, -1);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -1);
 		}
 	}
 }
