@@ -144,6 +144,10 @@ public class PopupPhoto : UIPopup
 			m_uiProfile.RefreshAll();
 			Close();
 		}
+		else
+		{
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -5);
+		}
 	}
 
 	IEnumerator close()

@@ -73,7 +73,8 @@ public class UIFriendListMgr : MonoBehaviour {
 		{
 			m_prefCell = Resources.Load("Friend/pref/prefUIFriendListCell") as GameObject;
 		}
-		m_editMode = false;
+		if( m_curPage == 0 )
+			m_editMode = false;
 		FriendList	list = m_global.m_friendList;
 		int friendCount = list.GetCount();
 		bool	bLastPage = false;
@@ -101,6 +102,7 @@ public class UIFriendListMgr : MonoBehaviour {
 				item = m_list.CreateItem( m_prefCell ) as UIListItem;
 				cell = item.GetComponent<UIFriendListCell>();
 				cell.Set( user, 1, OnClick, m_layerProfile );
+				cell.OnEditMode( m_editMode );
 				m_cellList.Add(cell);
 				if( i%3 == 0 )
 				{

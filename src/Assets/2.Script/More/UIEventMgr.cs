@@ -47,6 +47,11 @@ public class UIEventMgr : MoreUIMgr
     public void OnResult(bool bSuccess, string strErr)
     {
         SetList();
+
+        if (bSuccess == false)
+        {
+            Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strErr), null, transform, -10f);
+        }
     }
 
     void SetList()

@@ -91,6 +91,7 @@ public class UIChatBalloon : MonoBehaviour
 		}
 
 		int index = m_chat.m_state - 1;
+		m_showReadCount = obj.m_readCount;
 
 		if( obj.m_readCount == 0 )
 		{

@@ -130,6 +130,10 @@ public class ChatUI : UIPopup {
 
 	public void OnPageResult(bool bSuccess, string strError) {
 		Tools.ClosePopupLoading();
+		if (!bSuccess) {
+			ShowMessage(Tools.GetErrorMsg(strError));
+			return;
+		}
 		m_bMore = m_room.m_chatList.Count > m_countBeforePage;
 		RefreshList(0f);
 	}

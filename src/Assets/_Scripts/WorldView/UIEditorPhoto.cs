@@ -110,6 +110,7 @@ public class UIEditorPhoto : MonoBehaviour {
 		m_zoomRate = 1f;
 		m_degree = 0;
 		m_rotate = 0;
+		CalcZoomInfo();
 		
 		m_posImageStart = Vector3.zero;
 
@@ -165,7 +166,7 @@ public class UIEditorPhoto : MonoBehaviour {
 							m_touched[i] = true;
 					}
 				}
-				else if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				else if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
 				{
 					m_touched[i] = false;
 				}

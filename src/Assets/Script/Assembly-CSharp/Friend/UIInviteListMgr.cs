@@ -99,7 +99,10 @@ public class UIInviteListMgr : MonoBehaviour
             m_prefCell = Resources.Load("Friend/pref/prefUIFriendListCell") as GameObject;
         }
 
-        m_editMode = false;
+        if (m_curPage == 0)
+        {
+            m_editMode = false;
+        }
 
         FriendList list = m_global.m_inviteList;
         list.SortByDateDesc();
@@ -133,6 +136,7 @@ public class UIInviteListMgr : MonoBehaviour
 
                 // 초대 취소 버튼
                 cell.Set(user, 4, new UIFriendListCell.OnClick(OnCancelInvite), m_layerProfile);
+                cell.OnEditMode(m_editMode);
 
                 m_cellList.Add(cell);
 
@@ -186,6 +190,11 @@ public class UIInviteListMgr : MonoBehaviour
         Tools.ClosePopupLoading();
 
         Show(m_layerProfile);
+
+        if (bSuccess == false)
+        {
+            Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(strError), null, transform, -10f);
+        }
     }
 
     public void OnEditMode()

@@ -100,7 +100,10 @@ public class UIInvitedListMgr : MonoBehaviour
             m_prefCell = Resources.Load("Friend/pref/prefUIFriendListCell") as GameObject;
         }
 
-        m_editMode = false;
+        if (m_curPage == 0)
+        {
+            m_editMode = false;
+        }
 
         FriendList list = m_global.m_invitedList;
         
@@ -133,6 +136,7 @@ public class UIInvitedListMgr : MonoBehaviour
 
                 // 받은 초대 메시지
                 cell.Set(user, 3, new UIFriendListCell.OnClick(OnUpdateInvite), m_layerProfile);
+                cell.OnEditMode(m_editMode);
 
                 m_cellList.Add(cell);
 

@@ -70,11 +70,16 @@ public class EventDetailItem : MonoBehaviour {
 		{
 			Tools.CheckDirectory(m_strBannerLocalPath);
 			FileStream	writeAssetBundle	= Tools.SafeOpenFile(m_strBannerLocalPath);
-
-			writeAssetBundle.Write(www.bytes, 0, www.bytes.Length);
-			
-			writeAssetBundle.Flush();
-			writeAssetBundle.Close();
+			try
+			{
+				writeAssetBundle.Write(www.bytes, 0, www.bytes.Length);
+				
+				writeAssetBundle.Flush();
+			}
+			finally
+			{
+				writeAssetBundle.Close();
+			}
 			ShowImage();
 		}
 	}
@@ -111,11 +116,11 @@ public class EventDetailItem : MonoBehaviour {
 				m_bg.transform.localPosition	= new Vector3(-m_bgSize.x * 0.005f, m_bgSize.y * 0.005f, -0.1f);
 				m_ctrlList.AddItem(m_item);
 				SetInfo();
+				m_parent.ShowBG(m_bFirstTime);
 				if(m_bFirstTime)
 				{
 					m_bFirstTime	= false;
 				}
-				m_parent.ShowBG(m_bFirstTime);
 			}
 			else
 			{

@@ -22,6 +22,7 @@ public class PopupEditProfileEtc : UIPopup {
 	bool				m_bShowInput = false;
 	Rect				m_rcTextArea = new Rect();
 	string				m_inputString = string.Empty;
+	string				m_savedEtc;
 
 	void Start() {
 		// 입력 필드를 설정
@@ -43,7 +44,7 @@ public class PopupEditProfileEtc : UIPopup {
 		Event e = Event.current;
 
 		GUI.SetNextControlName("inputField");
-		m_inputString = GUI.TextArea(m_rcTextArea, m_inputString);
+		m_inputString = GUI.TextArea(m_rcTextArea, m_inputString, MAX_LEN);
 
 		// 바로 포커스를 주자.
 		GUI.FocusControl("inputField");
@@ -86,6 +87,7 @@ public class PopupEditProfileEtc : UIPopup {
 			return;
 		}
 		
+		m_savedEtc = m_profile.m_etc;
 		m_profile.m_etc = m_inputString;
 		
 		Tools.ShowPopupLoading(transform, -10f);
@@ -102,6 +104,7 @@ public class PopupEditProfileEtc : UIPopup {
 		}
 		else
 		{
+			m_profile.m_etc = m_savedEtc;
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(strError), OnSimpleReply, transform, -5f);
 		}
 	}

@@ -43,7 +43,10 @@ public class PopupGradeList : UIPopup {
 		if (bSuccess)
 			StartCoroutine( coCreateList() );
 		else
+		{
 			Tools.ClosePopupLoading();
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -5f);
+		}
 	}
 	
 	IEnumerator coCreateList() 
