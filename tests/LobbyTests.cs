@@ -184,11 +184,24 @@ public class LobbyTests : GameTest
 		shop.OnMemberAttend_Daily5_quest_friend_Count_Reward();
 		Assert.True(Until(() => PopupText() == "Kamu menerima hadiah daily quest", 5));
 		PopupOK();
+		shop.m_DailyQuestBtn.Press();
 		shop.OnMemberAttend_Friends_Reward();
 		Assert.True(Until(() => PopupText() == "Terimakasih", 5));
 		PopupOK();
+		Assert.True(shop.popupShop.gameObject.activeSelf);
 		Assert.Equal(50 + 1 + 2 + 1, Tester.Gem);
 		Assert.Equal("Y", GlobalMgr.instance.m_myCharInfo.m_daily10_silver_reward_yn);
+
+		// claimed again: the server refuses, the player is told and gets the shop back
+		foreach (Action claim in new Action[] { shop.OnMemberAttend_Daily5_quest_friend_Count_Reward, shop.OnMemberAttend_Friends_Reward })
+		{
+			shop.m_DailyQuestBtn.Press();
+			claim();
+			Assert.True(Until(() => PopupText() == "You have already received this reward, or the quest is not complete.", 5));
+			PopupOK();
+			Assert.True(shop.popupShop.gameObject.activeSelf);
+		}
+		Assert.Equal(54, Tester.Gem);
 		NoErrors();
 	}
 

@@ -36,6 +36,8 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ShopTabsListItemsAndBuyingUpdatesTopBar()
 	{
+		// an item of the last shop group (PayLetter) in the table loads with the rest
+		Server.Data.Items.Add(System.Xml.Linq.XElement.Parse("<ITEM_TABLE_INFO><item_index>1701</item_index><shop_group>7</shop_group><item_count>10</item_count><use_tag>Y</use_tag></ITEM_TABLE_INFO>"));
 		var lobby = EnterLobby();
 		lobby.OnShop();
 		Engine.Run(1);

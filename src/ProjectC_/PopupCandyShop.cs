@@ -59,6 +59,7 @@ public class PopupCandyShop : UIPopup {
 		Tools.ClosePopupLoading();
 		m_page = 0;
 		SetPage();
+		if (!bSuccess) Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -5f);
 	}
 
 	private void SetPage() {

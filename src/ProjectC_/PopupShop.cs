@@ -159,11 +159,15 @@ public class PopupShop : UIPopup {
                 SilverModeFreeGem_List_Hide();
                 Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK,
                                                    "Terimakasih",
-                                                   null,
+                                                   ShowShopPopup,
                                                    this.transform,
                                                    10f
                                                    );
 
+            }
+            else
+            {
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), ShowShopPopup, this.transform, 10f);
             }
         }
 
@@ -204,6 +208,10 @@ public class PopupShop : UIPopup {
                                                    );
 
             }
+            else
+            {
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), ShowShopPopup, this.transform, 10f);
+            }
         }
 
         public void OnMemberAttend_Daily10_Silver_Reward()
@@ -242,6 +250,10 @@ public class PopupShop : UIPopup {
                                                    10f
                                                    );
 
+            }
+            else
+            {
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), ShowShopPopup, this.transform, 10f);
             }
         }
 
@@ -283,6 +295,10 @@ public class PopupShop : UIPopup {
                                                    10f
                                                    );
 
+            }
+            else
+            {
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), ShowShopPopup, this.transform, 10f);
             }
         }
 

@@ -58,6 +58,10 @@ public class PopupMsgBox : UIPopup
 		{
 			MakeList();
 		}
+		else
+		{
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -50f);
+		}
 
 		SetGiftCount(m_global.m_msgBoxList.m_showCount);
 	}

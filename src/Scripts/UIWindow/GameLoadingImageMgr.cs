@@ -52,7 +52,7 @@ public class GameLoadingImageMgr {
 			if( m_list[i].isAvailable( gameType, gender ) == false ) continue;
 				
 			max += m_list[i].m_showRate;
-			if( max >= rnd ) {
+			if( max > rnd ) {
 				return m_list[i];
 			}
 		}

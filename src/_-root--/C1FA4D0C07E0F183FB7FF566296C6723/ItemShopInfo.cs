@@ -13,11 +13,11 @@ public class ItemShopInfo
 
     public ItemInfo CANDY_ITEM_INFO;
 
-    public ItemInfoTable[] ITEM_TABLE = new ItemInfoTable[MAX_SHOP_GROUP];
+    public ItemInfoTable[] ITEM_TABLE = new ItemInfoTable[MAX_SHOP_GROUP + 1];
 
     public ItemShopInfo()
     {
-        for (int i = 0; i < MAX_SHOP_GROUP; i++)
+        for (int i = 0; i <= MAX_SHOP_GROUP; i++)
         {
             ITEM_TABLE[i] = new ItemInfoTable();
         }
@@ -30,7 +30,7 @@ public class ItemShopInfo
 
     public void Clear()
     {
-        for (int i = 0; i < MAX_SHOP_GROUP; i++)
+        for (int i = 0; i <= MAX_SHOP_GROUP; i++)
         {
             ITEM_TABLE[i].Clear();
         }

@@ -30,6 +30,7 @@ public class PopupSendMsg : UIPopup
 	private string m_inputString = string.Empty;
 	
 	private bool m_bShowInput;						/// 입력창 보여줄건지
+	private bool m_bClosing;						/// 닫는 중
 	private GlobalMgr m_global;
 	private ClientMgr m_client;
 	private Config m_config;
@@ -201,6 +202,8 @@ public class PopupSendMsg : UIPopup
 	/// close
 	private void OnClose()
 	{
+		if(m_bClosing) return;
+		m_bClosing = true;
 		m_bShowInput = false;
 		m_global.PopPopup();
 		StartCoroutine(coClose());

@@ -34,6 +34,7 @@ public class GameTimer
 
 		m_startTime = curTime;
 		m_endTime = 0.0f;
+		m_pausedGap = 0.0f;
 
 		m_isStarted = true;
 		m_isPaused = false;
@@ -45,6 +46,7 @@ public class GameTimer
 
 		m_startTime = curTime;
 		m_endTime = curTime + elapseTime;;
+		m_pausedGap = 0.0f;
 
 		m_isStarted = true;
 		m_isPaused = false;

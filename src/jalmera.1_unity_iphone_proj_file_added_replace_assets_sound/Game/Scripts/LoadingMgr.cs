@@ -45,13 +45,16 @@ public class LoadingMgr : MonoBehaviour
 	{
 		string strClient = m_gameLoadingImage.GetClientPath();
 
-		// write file
-		Tools.CheckDirectory(strClient);
+		// write file (a failed download keeps the cached one)
+		if (bSuccess)
+		{
+			Tools.CheckDirectory(strClient);
 
-		FileStream fs = Tools.SafeOpenFile(strClient);
-		fs.Write (www.bytes, 0, www.bytes.Length);
-		fs.Flush();
-		fs.Close();
+			FileStream fs = Tools.SafeOpenFile(strClient);
+			fs.Write (www.bytes, 0, www.bytes.Length);
+			fs.Flush();
+			fs.Close();
+		}
 
 		StartCoroutine(coLoadImage());
 	}

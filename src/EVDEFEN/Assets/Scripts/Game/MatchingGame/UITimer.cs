@@ -93,7 +93,7 @@ public class UITimer : MonoBehaviour
 		{
 			int num = Tools.GetCipherNum((int)fRemainTime, i);
 			if (num != 0) bNonZero = true;
-			m_num[i].Hide(!bNonZero);
+			m_num[i].Hide(!bNonZero && i > 0);
 			m_num[i].PlayAnim(0, num);
 		}
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MahJongObjSet {
-	public MahJongObjLayer[] 		m_layer = new MahJongObjLayer[3];
+	public MahJongObjLayer[] 		m_layer = new MahJongObjLayer[3] { new MahJongObjLayer(), new MahJongObjLayer(), new MahJongObjLayer() };
 	
 	public void Clear()
 	{

@@ -88,7 +88,7 @@ public class UIJudge : MonoBehaviour
 	void AniStep2()
 	{
 		float curtime = Time.time;
-		float diffTime = (curtime - m_aniStartTime)/ANI_TIME_SIZE_UP;
+		float diffTime = (curtime - m_aniStartTime)/ANI_TIME_SIZE_NORMAL;
 		if (diffTime > 1.0f)
 		{
 			gameObject.SetActive(false);
