@@ -240,7 +240,7 @@ public class UIFooter : MonoBehaviour
 																, -1f );
 		else
 			Tools.ShowCommonPopupSmall( UICommonPopupSmall.POPUP_TYPE.PT_OK
-																, "Kamu mendapatkan item"
+																, Tools.GetErrorMsg( strError )
 																, null
 																, transform
 																, -1f );
