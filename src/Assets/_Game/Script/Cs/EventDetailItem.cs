@@ -69,15 +69,11 @@ public class EventDetailItem : MonoBehaviour {
 		if(bSuccess)
 		{
 			Tools.CheckDirectory(m_strBannerLocalPath);
-			FileStream	writeAssetBundle	= Tools.SafeOpenFile(m_strBannerLocalPath);
-			try
+			using (FileStream	writeAssetBundle	= Tools.SafeOpenFile(m_strBannerLocalPath))
 			{
 				writeAssetBundle.Write(www.bytes, 0, www.bytes.Length);
 				
 				writeAssetBundle.Flush();
-			}
-			finally
-			{
 				writeAssetBundle.Close();
 			}
 			ShowImage();
