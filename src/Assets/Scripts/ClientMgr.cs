@@ -1257,7 +1257,7 @@ public class ClientMgr : MonoBehaviour
 		if ( bSuccss == true )
 		{
 			string receiveString = Tools.GetPacket(www);
-			if ( m_parser.OnUpdateIniviteResult(receiveString, out strError) == 0 )
+			if ( m_parser.OnUpdateInviteResult(receiveString, out strError) == 0 )
 			{
 				del( true, strError );
 				return;

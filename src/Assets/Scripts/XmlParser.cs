@@ -252,7 +252,7 @@ public class XmlParser
         return result;
     }
 
-    public int OnUpdateIniviteResult(string strXML, out string strError)
+    public int OnUpdateInviteResult(string strXML, out string strError)
     {
         //Load Xmldata
         XmlDocument _NewDoc = new XmlDocument();
