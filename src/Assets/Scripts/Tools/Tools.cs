@@ -323,8 +323,8 @@ public class Tools
 	
 	public static void PlayGameSound(GameSoundMgr.SOUND sound)
 	{
-		GameSoundMgr bgm = GetGameSoundMgr();
-		bgm.Play(sound);
+		GameSoundMgr soundMgr = GetGameSoundMgr();
+		soundMgr.Play(sound);
 	}
 	
 	public static CommonSoundMgr GetCommonSoundMgr()
@@ -346,8 +346,8 @@ public class Tools
 
 	public static void PlayCommonSound(CommonSoundMgr.SOUND sound)
 	{
-		CommonSoundMgr bgm = GetCommonSoundMgr();
-		bgm.Play(sound);
+		CommonSoundMgr soundMgr = GetCommonSoundMgr();
+		soundMgr.Play(sound);
 	}
 	
 	//////////////////////////////////////////////////////////////////////////////////////////////
@@ -431,8 +431,8 @@ public class Tools
 	/// </summary>
 	public static void ShowItemAddAni(Transform trans, float xDelta, float yDelta, float zDelta)
 	{
-		GameObject prefPopupCoupon = (GameObject)Resources.Load("Common/pref/prefItemAddAni");
-		GameObject obj = (GameObject)GameObject.Instantiate(prefPopupCoupon);
+		GameObject prefItemAddAni = (GameObject)Resources.Load("Common/pref/prefItemAddAni");
+		GameObject obj = (GameObject)GameObject.Instantiate(prefItemAddAni);
 		
 		PackedSprite imgItem = obj.GetComponent<PackedSprite>();
 		
@@ -502,8 +502,8 @@ public class Tools
 	/// </summary>
 	public static void ShowPopupSelectGender(Transform transParent, float zDelta)
 	{
-		GameObject prefPopupPopupSelectGender = (GameObject)Resources.Load("Intro/pref/Popup/prefPopupSelectGender");		
-		GameObject obj = (GameObject)GameObject.Instantiate(prefPopupPopupSelectGender);
+		GameObject prefPopupSelectGender = (GameObject)Resources.Load("Intro/pref/Popup/prefPopupSelectGender");		
+		GameObject obj = (GameObject)GameObject.Instantiate(prefPopupSelectGender);
 		PopupSelectGender popupSelect = obj.GetComponent<PopupSelectGender>();
 		
 		popupSelect.ShowPopup( transParent , zDelta );
@@ -550,13 +550,13 @@ public class Tools
 	/// </summary>
 	public static PopupWithdraw ShowPopupWithdraw(Transform transParent, float zPos)
 	{
-		GameObject prefPopupProfile = (GameObject)Resources.Load("Profile/pref/popup/prefPopupWithdraw");		
-		GameObject objProfile = (GameObject)GameObject.Instantiate(prefPopupProfile);
-		PopupWithdraw popupProfile = objProfile.GetComponent<PopupWithdraw>();
+		GameObject prefPopupWithdraw = (GameObject)Resources.Load("Profile/pref/popup/prefPopupWithdraw");		
+		GameObject objWithdraw = (GameObject)GameObject.Instantiate(prefPopupWithdraw);
+		PopupWithdraw popupWithdraw = objWithdraw.GetComponent<PopupWithdraw>();
 		
-		popupProfile.ShowPopup(transParent , zPos );
+		popupWithdraw.ShowPopup(transParent , zPos );
 
-		return popupProfile;
+		return popupWithdraw;
 	}
     
     //////////////////////////////////////////////////////////////////////////////////////////////
