@@ -1249,7 +1249,6 @@ public class Tools
     public static string GetDateTimeFormat(DateTime dateTime)
     {
         DateTime dateTimeNow = DateTime.Now;
-        string strDate = string.Empty;
 
         if (dateTime.Year == dateTimeNow.Year && dateTime.Month == dateTimeNow.Month && dateTime.Day == dateTimeNow.Day)
         {
