@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class KeywordIinfo {
+public class KeywordInfo {
 
 	public const int MAX_QUESTION_COUNT = 6;
 	public const int MAX_ANSWER_COUNT = 4;

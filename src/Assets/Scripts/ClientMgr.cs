@@ -903,7 +903,7 @@ public class ClientMgr : MonoBehaviour
 			del( false, strError );
 	}
 	//나의 키워드 프로필 업데이트
-	public void DoUpdateKeywordProfile( int questionIndex, KeywordIinfo keyword, delReturn del )
+	public void DoUpdateKeywordProfile( int questionIndex, KeywordInfo keyword, delReturn del )
 	{
 		m_downLoader = GetGlobalMgr().GetDownloader();
 		Setting setting = Setting.instance;

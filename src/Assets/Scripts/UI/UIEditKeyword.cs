@@ -9,7 +9,7 @@ public class UIEditKeyword : UIPopup
 	public SpriteText[] m_text = new SpriteText[4];
 
 	private int m_questionIndex;
-	private KeywordIinfo m_keyword;
+	private KeywordInfo m_keyword;
 	TouchScreenKeyboard m_keyBoard;
 
 	GlobalMgr m_global;
@@ -63,7 +63,7 @@ public class UIEditKeyword : UIPopup
 		}
 	}
 
-	public void ShowPopup(int questionIndex, KeywordIinfo obj)
+	public void ShowPopup(int questionIndex, KeywordInfo obj)
 	{
 		m_global = GlobalMgr.instance;
 		m_client = m_global.GetClientMgr();

@@ -296,8 +296,8 @@ public class UIProfile : UIPopup
 	{
 		UIEditKeyword popupEditKeyword = (Instantiate(Resources.Load("Profile/pref/popup/prefPopupEditKeyword")) as GameObject).GetComponent<UIEditKeyword>();
 		popupEditKeyword.m_uiProfile = this;
-		KeywordIinfo keywordInfo = new KeywordIinfo();
-		for (int i=0;i<KeywordIinfo.MAX_ANSWER_COUNT;i++)
+		KeywordInfo keywordInfo = new KeywordInfo();
+		for (int i=0;i<KeywordInfo.MAX_ANSWER_COUNT;i++)
 			keywordInfo.m_answer[i] = string.Empty;
 		popupEditKeyword.ShowPopup(keyword, keywordInfo);
 	}
