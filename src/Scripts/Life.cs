@@ -17,7 +17,7 @@ public class Life {
 
     //경과 시간 가져오기
     public static int GetElapseTime(CharacterInfo myInfo) {
-        if (myInfo.m_assetInfo.m_life >= (int)PlayerInfo.MAX_LIFE_POINT) {
+        if (myInfo.m_assetInfo.m_life >= PlayerInfo.MAX_LIFE_POINT) {
             return -1;
         }
         return (int)(System.DateTime.Now - myInfo.m_assetInfo.m_lastRechargeTime).TotalSeconds;

@@ -22,7 +22,7 @@ public class LifeMgr : MonoBehaviour
 	private bool bNeedAddLife()
 	{
 		// 이미 5개면 그냥 넘어간다
-		if( m_myCharInfo.m_assetInfo.m_life >= 5 )
+		if( m_myCharInfo.m_assetInfo.m_life >= PlayerInfo.MAX_LIFE_POINT )
 			return false;
 		
 		// 현재 충전시간/총 충전시간
@@ -42,12 +42,12 @@ public class LifeMgr : MonoBehaviour
 		m_myCharInfo.m_assetInfo.m_life += iRechargeLife;
 		
 		// 5를 넘어가면 5로 리셋
-		if( m_myCharInfo.m_assetInfo.m_life > 5 )
-            m_myCharInfo.m_assetInfo.m_life = 5;
+		if( m_myCharInfo.m_assetInfo.m_life > PlayerInfo.MAX_LIFE_POINT )
+            m_myCharInfo.m_assetInfo.m_life = PlayerInfo.MAX_LIFE_POINT;
         
         // 충전한 시간을 기록
         int iSecondsForRecharging = iRechargeLife * iRechargeTime;
-        m_myCharInfo.m_assetInfo.m_lastRechargeTime = m_myCharInfo.m_assetInfo.m_lastRechargeTime.AddSeconds( (double)iSecondsForRecharging );
+        m_myCharInfo.m_assetInfo.m_lastRechargeTime = m_myCharInfo.m_assetInfo.m_lastRechargeTime.AddSeconds( iSecondsForRecharging );
 		return true;
 	}
 }
