@@ -38,14 +38,14 @@ public class AddressDB
       if( tmp_addr_count < 2 )
         continue;
 
-      int word_count = Tools.GetIntVal(tmp_addr[0], 0);
+      int addr1_index = Tools.GetIntVal(tmp_addr[0], 0);
       m_addr1.Add(tmp_addr[1]);
 
-      m_addr2[word_count] = new List<string>();
+      m_addr2[addr1_index] = new List<string>();
 
       for( int index=2; index<tmp_addr_count; index++ )
       {
-        m_addr2[word_count].Add(tmp_addr[index]);
+        m_addr2[addr1_index].Add(tmp_addr[index]);
       }
     }
   }
