@@ -468,7 +468,7 @@ public partial class Server
 				E("read_count", x.From == me.No && x.Seq > theirs ? 1 : 0))))));
 	}
 
-	void Read(Room room, Member me)
+	void MarkRead(Room room, Member me)
 	{
 		int last = room.Messages.Count == 0 ? 0 : room.Messages[^1].Seq;
 		if (room.A == me.No) room.ReadA = last; else room.ReadB = last;
@@ -480,7 +480,7 @@ public partial class Server
 		if (Data.Member(other) == null) return Err(NoMember);
 		var room = RoomOf(m, other);
 		if (room.A == m.No) room.OutA = false; else room.OutB = false;
-		Read(room, m);
+		MarkRead(room, m);
 		return Ok(RoomX("chatting_result_info", room, m, room.Messages.TakeLast(20)));
 	}
 
@@ -493,7 +493,7 @@ public partial class Server
 		room.OutA = room.OutB = false;
 		room.Messages.Add(new Message { Seq = ++Data.NextSeq, From = m.No, Name = m.Name, Text = r.S("message"), Extra = r.S("extra_info") });
 		o.ChatCheck++;
-		Read(room, m);
+		MarkRead(room, m);
 		int last = r.I("last_message_seq_no");
 		return Ok(RoomX("chatting_result_info", room, m, room.Messages.Where(x => x.Seq > last)));
 	}
@@ -506,7 +506,7 @@ public partial class Server
 		var room = Data.Rooms.Find(x => x.Seq == r.I("room_seq_no") && (x.A == m.No || x.B == m.No));
 		if (room == null) return Err(NoMessage);
 		int before = r.I("message_seq_no");
-		Read(room, m);
+		MarkRead(room, m);
 		return Ok(RoomX("chatting_result_info", room, m, room.Messages.Where(x => before <= 0 || x.Seq < before).TakeLast(20)));
 	}
 
