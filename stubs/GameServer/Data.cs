@@ -84,8 +84,8 @@ public class Data
 		foreach (var e in x.Elements("room"))
 		{
 			var r = new Room { Seq = (int)e.Attribute("no"), A = (int)e.Attribute("a"), B = (int)e.Attribute("b") };
-			foreach (var mm in e.Elements("msg"))
-				r.Messages.Add(new Message { Seq = ++d.NextSeq, From = (int)mm.Attribute("from"), Name = d.Member((int)mm.Attribute("from"))?.Name ?? "", Text = mm.Value, Date = D(mm) });
+			foreach (var msg in e.Elements("msg"))
+				r.Messages.Add(new Message { Seq = ++d.NextSeq, From = (int)msg.Attribute("from"), Name = d.Member((int)msg.Attribute("from"))?.Name ?? "", Text = msg.Value, Date = D(msg) });
 			d.Rooms.Add(r);
 		}
 		foreach (var e in x.Elements("gift"))
