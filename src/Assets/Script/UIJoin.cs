@@ -225,7 +225,7 @@ public class UIJoin : UIPopup
 		if (m_phoneNo.Length < 10)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000008), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_PHONE), OnSimpleReply, this.transform, -5f);
 		}
 		else
 		{
@@ -241,7 +241,7 @@ public class UIJoin : UIPopup
 
 		if (bSuccess)
 		{
-			string strMsg = Tools.GetErrorMsg(1000000.ToString());
+			string strMsg = Tools.GetErrorMsg(ErrorMsg.SEND_SMS_OK);
 			m_bShowInput = false;
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, OnSimpleReply, this.transform, -5f);
 
@@ -268,7 +268,7 @@ public class UIJoin : UIPopup
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
 
 		m_bShowInput = false;
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, Tools.GetErrorMsg(2000013), OnQuitResult, this.transform, -5f);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, Tools.GetErrorMsg(ErrorMsg.JOIN_QUIT_CONFIRM), OnQuitResult, this.transform, -5f);
 	}
 
 	public void OnQuitResult(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)
@@ -291,7 +291,7 @@ public class UIJoin : UIPopup
 		// ID 체크
 		if (ValidChecker.CheckID(m_joinInfo.m_ID) == false)
 		{
-			string strMsg = Tools.GetErrorMsg(2000010.ToString());
+			string strMsg = Tools.GetErrorMsg(ErrorMsg.ERROR_EMAIL_TYPE);
 			m_bShowInput = false;
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, OnSimpleReply, this.transform, -10f);
 			return;
@@ -299,7 +299,7 @@ public class UIJoin : UIPopup
 
 		if (ValidChecker.CheckPwd(m_joinInfo.m_Pwd) == false)
 		{
-			string strMsg = Tools.GetErrorMsg(2000011.ToString());
+			string strMsg = Tools.GetErrorMsg(ErrorMsg.ERROR_PWD_TYPE);
 			m_bShowInput = false;
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, OnSimpleReply, this.transform, -10f);
 			return;
@@ -307,7 +307,7 @@ public class UIJoin : UIPopup
 
 		if (m_joinInfo.m_Pwd != m_joinInfo.m_PwdConfirm)
 		{
-			string strMsg = Tools.GetErrorMsg(2000012.ToString());
+			string strMsg = Tools.GetErrorMsg(ErrorMsg.ERROR_CONFIRM_PWD_NOT_MATCH);
 			m_bShowInput = false;
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, OnSimpleReply, this.transform, -10f);
 			return;
@@ -333,7 +333,7 @@ public class UIJoin : UIPopup
 			m_setting.Save();
 
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000014), OnSimpleReply, this.transform, -10f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_SUCCESS), OnSimpleReply, this.transform, -10f);
 			ShowStep(STEP_1);
 		}
 		else
@@ -351,7 +351,7 @@ public class UIJoin : UIPopup
 		if (m_joinInfo.m_name.Length <= 0)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000001), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_NAME), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
@@ -360,7 +360,7 @@ public class UIJoin : UIPopup
 		 && m_gender[1].controlState != UIButton.CONTROL_STATE.DISABLED)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000002), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_GENDER), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 		m_joinInfo.m_gender = m_gender[0].controlState == UIButton.CONTROL_STATE.DISABLED ? (short)0 : (short)1;
@@ -368,7 +368,7 @@ public class UIJoin : UIPopup
 		if (m_joinInfo.GetBirthdayCode().Length != 8)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000003), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_BIRTHDAY), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
@@ -377,7 +377,7 @@ public class UIJoin : UIPopup
 		if (Tools.GetAge(tmBirth) < 14)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000005), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_AGE), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 		
@@ -385,7 +385,7 @@ public class UIJoin : UIPopup
 		 || m_joinInfo.m_addr2 == -1)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000004), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_LOCATION), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
@@ -419,14 +419,14 @@ public class UIJoin : UIPopup
 		if (m_phoneNo.Length < 10)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000008), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_PHONE), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
 		if (m_certificateNo.Length < 4)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000009), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_CERTIFICATE_NO), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
@@ -570,7 +570,7 @@ public class UIJoin : UIPopup
 		 || m_joinInfo.m_birthdayM.Length == 0)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000006), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_YMD_SEQ), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
@@ -627,7 +627,7 @@ public class UIJoin : UIPopup
 		if (m_joinInfo.m_addr1 == -1)
 		{
 			m_bShowInput = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000007), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.JOIN_ERR_LOCATION_SEQ), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 

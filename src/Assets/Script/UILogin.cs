@@ -157,13 +157,13 @@ public class UILogin : UIPopup {
 		m_bShowInput = false;
 		if (m_setting.m_ID.Length <= 0)
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000010), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.ERROR_EMAIL_TYPE), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 
 		if (m_setting.m_Pwd.Length <= 0)
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2000011), OnSimpleReply, this.transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.ERROR_PWD_TYPE), OnSimpleReply, this.transform, -5f);
 			return;
 		}
 

@@ -158,7 +158,7 @@ public class UIGameModeGold : UIGameMode
 		// 연산자 확인
 		if (!(m_cell[0].IsChecked() || m_cell[1].IsChecked()))
 		{
-			strMessage = errMsg.GetMsg((-9100000).ToString());
+			strMessage = errMsg.GetMsg(ErrorMsg.ERROR_GOLD_NO_CONDITION);
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMessage, null, transform, -110f);
 			m_canStart = true;
 			return;
@@ -166,7 +166,7 @@ public class UIGameModeGold : UIGameMode
 
 		if (m_cell[0].IsChecked() && m_cell[0].GetCode() == 0)
 		{
-			strMessage = errMsg.GetMsg((-9100001).ToString());
+			strMessage = errMsg.GetMsg(ErrorMsg.ERROR_PREMIUM_NO_AREA_CODE);
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMessage, null, transform, -110f);
 			m_canStart = true;
 			return;
@@ -174,7 +174,7 @@ public class UIGameModeGold : UIGameMode
 
 		if (m_cell[1].IsChecked() && m_cell[1].GetCode() == 0)
 		{
-			strMessage = errMsg.GetMsg((-9100002).ToString());
+			strMessage = errMsg.GetMsg(ErrorMsg.ERROR_PREMIUM_NO_AGE_CODE);
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMessage, null, transform, -110f);
 			m_canStart = true;
 			return;

@@ -35,7 +35,7 @@ public class UITerm : UIPopup
 		switch(m_state)
 		{
 		case STATE_INTRO:
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, Tools.GetErrorMsg(2000013), OnQuitResult, this.transform, -5);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, Tools.GetErrorMsg(ErrorMsg.JOIN_QUIT_CONFIRM), OnQuitResult, this.transform, -5);
 			break;
 		case STATE_COMMON:
 			Close();

@@ -223,7 +223,7 @@ public class UIAccount : UIPopup {
 				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strOutput, null, transform, -10.0f);
 				break;
 			case SEARCH_MODE.SM_PWD:
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2000100), null, transform, -10.0f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(ErrorMsg.SEND_INFO_VIA_SMS), null, transform, -10.0f);
 				break;
 			}
 		}

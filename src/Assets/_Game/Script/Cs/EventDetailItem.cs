@@ -172,7 +172,7 @@ public class EventDetailItem : MonoBehaviour {
 		string strMsg;
 		if(bSuccess)
 		{
-			strMsg			= ErrorMsg.instance.GetMsg(-2015900);
+			strMsg			= ErrorMsg.instance.GetMsg(ErrorMsg.EVENT_SUBSCRIPT_SUCCESS);
 		}
 		else
 		{

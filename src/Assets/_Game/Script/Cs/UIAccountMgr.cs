@@ -64,7 +64,7 @@ public class UIAccountMgr : MoreUIMgr {
 	public void OnLogout()
 	{
 		UIAccountPwd.m_bShowInput		= false;
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(2900000), OnLogoutResult, transform, -1f);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.LOGOUT_ASK), OnLogoutResult, transform, -1f);
 	}
 	
 	public void OnLogoutResult(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)
