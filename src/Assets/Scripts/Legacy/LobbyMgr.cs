@@ -294,7 +294,7 @@ public class LobbyMgr : MonoBehaviour
 		if (bSuccess)
 		{
 			MemberAttend_Reward_Popup_Hide();
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu menerima hadiah kehadiran", null, transform, GC_GAP);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, "Kamu menerima hadiah kehadiran", null, transform, 10f);
 
 		}
 	}

@@ -102,7 +102,7 @@ public class IntroMgr : MonoBehaviour {
 		CheckFirstJoin checkFirst = new CheckFirstJoin();
 		checkFirst.Check();
 
-		Tools.ShowPopupLoading(this.transform, GC_GAP);
+		Tools.ShowPopupLoading(this.transform, 10.0f);
 
 		GoogleCloudMessagingEventListener listener = Tools.GetGCMEventListener();
 		listener.SetDel(OnGetGCMKey);
@@ -150,7 +150,7 @@ public class IntroMgr : MonoBehaviour {
 				default:
 					// 실패
 					string strMsg2 = Tools.GetErrorMsg(strError);
-					Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg2, null, this.transform, GC_GAP);
+					Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg2, null, this.transform, 10.0f);
 
 					m_goIntro.SetActive(true);
 					break;
@@ -177,7 +177,7 @@ public class IntroMgr : MonoBehaviour {
 			default:
 				// 실패
 				string strMsg2 = Tools.GetErrorMsg(strError);
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg2, null, this.transform, GC_GAP);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg2, null, this.transform, 10.0f);
 
 				m_goIntro.SetActive(true);
 				break;
@@ -210,7 +210,7 @@ public class IntroMgr : MonoBehaviour {
 	}
 
 	public void OnGuestLogin() {
-		Tools.ShowPopupLoading(this.transform, GC_GAP);
+		Tools.ShowPopupLoading(this.transform, 10.0f);
 
 		m_global.m_bGuestLogin = true;
 		m_client.DoGuestGame(100, OnGuestLoginResult);
@@ -220,7 +220,7 @@ public class IntroMgr : MonoBehaviour {
 		if(false == bSuccess) {
 			Tools.ClosePopupLoading();
 			m_global.m_bGuestLogin = false;
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, this.transform, GC_GAP);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, this.transform, 10.0f);
 			return;
 		}
 		m_global.EnableInput(false);
@@ -246,11 +246,11 @@ public class IntroMgr : MonoBehaviour {
 			break;
 		case Config.PATCH_STATE.PS_ENFORCE:
 			strMsg = ErrorMsg.instance.GetMsg("-9999999");
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, GoStore, this.transform, GC_GAP);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, strMsg, GoStore, this.transform, 10.0f);
 			break;
 		case Config.PATCH_STATE.PS_RECOMM:
 			strMsg = ErrorMsg.instance.GetMsg("-9999998");
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strMsg, GoStore, this.transform, GC_GAP);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, strMsg, GoStore, this.transform, 10.0f);
 			break;
 		}
 	}
@@ -278,7 +278,7 @@ public class IntroMgr : MonoBehaviour {
 	}
 
 	public void GetItemTable() {
-		Tools.ShowPopupLoading(this.transform, GC_GAP);
+		Tools.ShowPopupLoading(this.transform, 10.0f);
 		m_client.DoGetItemMasterInfo(OnGetItemTableResult);
 
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
@@ -291,7 +291,7 @@ public class IntroMgr : MonoBehaviour {
 
 	// 캐시사에 올린 테이블 셋팅
 	public void GetPayLetterCash() {
-		Tools.ShowPopupLoading(this.transform, GC_GAP);
+		Tools.ShowPopupLoading(this.transform, 10.0f);
 		m_client.DoGetRemainCash(OnGetPayLetterCash);
 	}
 
@@ -300,7 +300,7 @@ public class IntroMgr : MonoBehaviour {
 	}
 
 	public void GetCashTable() {
-		Tools.ShowPopupLoading(this.transform, GC_GAP);
+		Tools.ShowPopupLoading(this.transform, 10.0f);
 		m_client.DoGetCashList(OnGetCashTableResult);
 	}
 
