@@ -6,7 +6,7 @@ public class UIModeSelector : MonoBehaviour
 
 	public UIButton[] m_radio = new UIButton[3];
 	
-	int m_selectedMode = (int)GameInfo.GAME_MODE.GM_NULL;
+	int m_selectedMode = GameInfo.GAME_MODE.GM_NULL;
 
 	Setting m_setting;
 

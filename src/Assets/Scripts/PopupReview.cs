@@ -88,7 +88,7 @@ public class PopupReview : MonoBehaviour {
 			m_bClicked = false;
 			
 			Tools.ShowPopupLoading(transform, -10);
-			m_client.DoGoogleReview(0, 0, 0, new ClientMgr.delReturn(OnReviewResult));
+			m_client.DoGoogleReview(0, 0, 0, OnReviewResult);
 		}
 	}
 

@@ -104,10 +104,10 @@ public class EventDetailItem : MonoBehaviour {
 			
 			if(tex != null)
 			{
-				m_bgSize.Set((float)tex.width, (float)tex.height);
+				m_bgSize.Set(tex.width, tex.height);
 				m_item.SetSize(tex.width * 0.01f, tex.height * 0.01f);
 				m_bg.SetTexture(tex);
-				Vector2 ll				= new Vector2(0, (float)(tex.height - 1));
+				Vector2 ll				= new Vector2(0, tex.height - 1);
 				m_bg.Setup(tex.width * 0.01f, tex.height * 0.01f, ll, m_bgSize);
 				m_bg.transform.localPosition	= new Vector3(-m_bgSize.x * 0.005f, m_bgSize.y * 0.005f, -0.1f);
 				m_ctrlList.AddItem(m_item);
