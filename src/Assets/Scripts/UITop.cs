@@ -227,21 +227,21 @@ public class UITop : MonoBehaviour {
 	public void OnBuyLife()
 	{
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_BUTTON );	
-		PopupShop popup = Tools.ShowShopPopup( 4, null, -50.0f );		
+		Tools.ShowShopPopup( 4, null, -50.0f );		
 	}
 	public void OnBuyCash()
 	{
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_BUTTON );
-		PopupShop popup = Tools.ShowShopPopup( 2, null, -50.0f );
+		Tools.ShowShopPopup( 2, null, -50.0f );
 	}
 	public void OnBuyCoin()
 	{		
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_BUTTON );
-		PopupShop popup = Tools.ShowShopPopup( 3, null, -50.0f );
+		Tools.ShowShopPopup( 3, null, -50.0f );
 	}
 	public void OnBuyFriend()
 	{
 		Tools.PlayCommonSound( CommonSoundMgr.SOUND.LS_BUTTON );
-		PopupShop popup = Tools.ShowShopPopup( 5, null, -50.0f );
+		Tools.ShowShopPopup( 5, null, -50.0f );
 	}	
 }

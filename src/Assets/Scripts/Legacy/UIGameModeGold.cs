@@ -256,16 +256,16 @@ public class UIGameModeGold : UIGameMode
 			switch(m_strError)
 			{
 				case "-2010901":
-					PopupShop popup1 = Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_ENERGY, transform, -110f, null);
+					Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_ENERGY, transform, -110f, null);
 					break;
 				
 				case "-2011501":
-					PopupShop popup2 = Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_TIME, transform, -110f, null);
+					Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_TIME, transform, -110f, null);
 					break;
 				
 				case "-2014701":
 				case "-2012101":
-					PopupShop popup3 = Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_GEM, transform, -110f, null);
+					Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_GEM, transform, -110f, null);
 					break;
 			}
 			break;

@@ -142,11 +142,11 @@ public class UIGameModeSilver : UIGameMode
 			switch(m_strError)
 			{
 				case "-2010901":
-					PopupShop popup1 = Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_ENERGY, transform, -111f, null);
+					Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_ENERGY, transform, -111f, null);
 					break;
 				
 				case "-2011501":
-					PopupShop popup2 = Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_TIME, transform, -111f, null);
+					Tools.ShowShopPopup(PopupShop.SHOP_MODE.SM_TIME, transform, -111f, null);
 					break;
 			}
 			break;
