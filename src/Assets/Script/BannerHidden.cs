@@ -198,7 +198,7 @@ public class BannerHidden
           count = Tools.GetIntVal(line, 0);
         }
 
-        for( int second = 0; second < count; second ++ )
+        for( int i = 0; i < count; i ++ )
         {
           DateTime dateTime = DateTime.Now;
           int filled_count = 0;
