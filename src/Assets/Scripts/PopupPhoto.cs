@@ -109,7 +109,7 @@ public class PopupPhoto : UIPopup
 	public void OnDelClick()
 	{
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(1100003), OnDelReply, transform, -5);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.NORMAL_DELETE), OnDelReply, transform, -5);
 	}
 
 	public void OnDelReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)
@@ -124,7 +124,7 @@ public class PopupPhoto : UIPopup
 	public void OnRepresentClick()
 	{
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(2002000), OnRepresentReply, transform, -5);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.PROFILE_REPRESENT_PHOTO), OnRepresentReply, transform, -5);
 	}
 
 	public void OnRepresentReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)

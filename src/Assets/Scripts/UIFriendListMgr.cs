@@ -51,7 +51,7 @@ public class UIFriendListMgr : MonoBehaviour {
 			StartCoroutine( coSetList() );
 			return;
 		}
-		if( strError == (-1042).ToString() )
+		if( strError == ErrorMsg.SERVER_FULL.ToString() )
 		{
 			m_noData.Hide(true);
 			m_noData_txt.Hide(true);

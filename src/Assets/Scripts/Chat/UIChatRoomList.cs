@@ -62,7 +62,7 @@ public class UIChatRoomList : UIPopup {
         }
         else {
             Tools.ClosePopupLoading();
-            if (strError == (-1042).ToString()) {
+            if (strError == ErrorMsg.SERVER_FULL.ToString()) {
                 m_txtNoData.Hide(true);
                 Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(strError), null, transform, -10f);
             }

@@ -72,7 +72,7 @@ public class UIInviteListMgr : MonoBehaviour
         }
         else
         {
-            if( strError == (-1042).ToString() )
+            if( strError == ErrorMsg.SERVER_FULL.ToString() )
             {
                 m_noData.Hide(true);
                 m_noData_txt.Hide(true);
@@ -167,7 +167,7 @@ public class UIInviteListMgr : MonoBehaviour
         m_actionUser = user;
         m_actionType = type;
 
-        Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(1100000), OnReply, transform, -10f);
+        Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.NORMAL_CANCEL), OnReply, transform, -10f);
     }
 
     public void OnReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)

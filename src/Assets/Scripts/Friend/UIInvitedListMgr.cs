@@ -73,7 +73,7 @@ public class UIInvitedListMgr : MonoBehaviour
         }
         else
         {
-            if( strError == (-1042).ToString() )
+            if( strError == ErrorMsg.SERVER_FULL.ToString() )
             {
                 m_noData.Hide(true);
                 m_noData_txt.Hide(true);
@@ -170,10 +170,10 @@ public class UIInvitedListMgr : MonoBehaviour
         switch (m_actionType)
         {
             case 1:            // 친구 수락
-                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(1100001), OnReply, transform, -10f);
+                Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.NORMAL_ACCEPT), OnReply, transform, -10f);
             break;
             case 2:            // 친구 거절
-            Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(1100002), OnReply, transform, -10f);
+            Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.NORMAL_REFUSE), OnReply, transform, -10f);
             break;
         }
     }

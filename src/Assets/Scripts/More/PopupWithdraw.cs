@@ -41,7 +41,7 @@ public class PopupWithdraw : UIPopup
 			return;
 		}
 
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2010000), OnWithdrawDone, transform, -5f);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.WITHDRAW_OK), OnWithdrawDone, transform, -5f);
 	}
 
 	public void OnWithdrawDone(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)

@@ -91,7 +91,7 @@ public class UIBlockedFriendMgr : MoreUIMgr
     public void OnUnblock(int type, UserInfo user)
     {
         m_actionUser = user;
-        Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(2900200), OnReply, transform, -10f);
+        Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, ErrorMsg.instance.GetMsg(ErrorMsg.MORE_BLOCK_CANCEL), OnReply, transform, -10f);
     }
 
     public void OnReply(UICommonPopupSmall.POPUP_ANSWER_TYPE answer)

@@ -95,7 +95,7 @@ public class PopupEditProfileBasic : UIPopup
 		
 		if ( !bInput )
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2001001), null, transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(ErrorMsg.PROFILE_EDIT_EMPTY), null, transform, -5f);
 			return;
 		}
 		
@@ -295,7 +295,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.FAVORITE, (int) Profile.CODE.DETAIL]  )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 			
@@ -320,7 +320,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.FAVORITE, (int)Profile.CODE.NORMAL]  )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 			
@@ -345,7 +345,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.IDEAL, (int)Profile.CODE.DETAIL] )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 			
@@ -370,7 +370,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.IDEAL, (int)Profile.CODE.NORMAL] )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 		
@@ -395,7 +395,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.PROUD, (int)Profile.CODE.DETAIL] )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 			
@@ -420,7 +420,7 @@ public class PopupEditProfileBasic : UIPopup
 		{
 			if ( code == m_profile.m_basicCode[(int)Profile.PROFILE_BASIC.PROUD, (int)Profile.CODE.NORMAL] )
 			{
-				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002003), null, transform, -5f);
+				Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_OPTION_DUPLICATE), null, transform, -5f);
 				return;
 			}
 			

@@ -83,7 +83,7 @@ public class PopupEditProfileEtc : UIPopup {
 		// validation check
 		if (m_inputString.Length <= 0)
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2001001), OnSimpleReply, transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(ErrorMsg.PROFILE_EDIT_EMPTY), OnSimpleReply, transform, -5f);
 			return;
 		}
 		

@@ -88,7 +88,7 @@ public class PopupProfileGiveGrade : UIPopup
 	public void OnGiveGradeResult(bool bSuccess, string error)
 	{
 		if (bSuccess) {
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002002), null, transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_GIVE_GRADE_SUCCESS), null, transform, -5f);
 			m_uiProfile.RefreshAll();
 			Close();
 		}

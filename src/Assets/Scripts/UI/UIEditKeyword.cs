@@ -35,7 +35,7 @@ public class UIEditKeyword : UIPopup
 		{
 			m_keyBoard.text = m_keyBoard.text.Substring(0, MAX_KEYWORD_LEN);
 
-			string msg = MAX_KEYWORD_LEN + ErrorMsg.instance.GetMsg((-9999910).ToString());
+			string msg = MAX_KEYWORD_LEN + ErrorMsg.instance.GetMsg(ErrorMsg.ERROR_INPUT_LEN.ToString());
 			Tools.ShowSystemAlert("WeDate", msg, "OK");
 			
 			return;
@@ -110,7 +110,7 @@ public class UIEditKeyword : UIPopup
 		if (m_keyword.m_answer[0] == null || m_keyword.m_answer[1] == null ||
 			m_keyword.m_answer[0].Length == 0 || m_keyword.m_answer[1].Length == 0)
 		{
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(2001021) , null, transform, -10f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(ErrorMsg.PROFILE_KEYWORD_EDIT_MIN_2) , null, transform, -10f);
 			return;
 		}
 

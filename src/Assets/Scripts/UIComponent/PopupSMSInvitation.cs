@@ -86,7 +86,7 @@ public class PopupSMSInvitation : UIPopup
 	public void SendClick(ContactInfo info)
 	{
 		m_sentInfo = info;
-		string msg = m_sentInfo.m_strName + " " + Tools.GetErrorMsg(1082101);
+		string msg = m_sentInfo.m_strName + " " + Tools.GetErrorMsg(ErrorMsg.SMS_INVITE_CONFIRM);
 		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_YES_NO, msg, OnSendConfirm, transform, -5);
 	}
 	
@@ -105,7 +105,7 @@ public class PopupSMSInvitation : UIPopup
 		
 		if(bSuccess)
 		{
-			string msg = m_sentInfo.m_strName + Tools.GetErrorMsg(1082100);
+			string msg = m_sentInfo.m_strName + Tools.GetErrorMsg(ErrorMsg.SMS_INVITE_SUCCESS);
 			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, msg, null, transform, -10);
 			m_contactMgr.AddSentList(m_sentInfo);
 		}

@@ -108,7 +108,7 @@ public class TutorialMgr : MonoBehaviour {
 			yield return new WaitForSeconds(FADE_TIME);
 		}
 
-		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(-9900000), null, transform, -3f);
+		Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, ErrorMsg.instance.GetMsg(ErrorMsg.TUTORIAL_END), null, transform, -3f);
 
 		DestroyImmediate(gameObject, false);
 	}
