@@ -110,8 +110,8 @@ public class UIInviteListMgr : MonoBehaviour
 
         bool bLastPage = false;
 
-        int startIndex = m_curPage * 20;
-        int endIndex = (m_curPage + 1) * 20;
+        int startIndex = m_curPage * UIFriend.MAX_PAGE_COUNT;
+        int endIndex = (m_curPage + 1) * UIFriend.MAX_PAGE_COUNT;
 
         if (endIndex >= friendCount)
         {

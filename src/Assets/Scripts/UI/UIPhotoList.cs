@@ -29,7 +29,7 @@ public class UIPhotoList : MonoBehaviour
 		string photoURL = string.Empty;
 		string[] bigPhotoURL = new string[2];
 
-		for (int i=0;i<12;i++)
+		for (int i=0;i<Profile.MAX_PHOTO_COUNT;i++)
 		{			
 			photoURL = m_profile.GetPhotoURL(PhotoInfo.PHOTO_TYPE.PHOTO_MIDDLE, i);
 			bigPhotoURL[0] = m_profile.GetPhotoURL(PhotoInfo.PHOTO_TYPE.PHOTO_HIGH_QUALITY, i);
@@ -45,7 +45,7 @@ public class UIPhotoList : MonoBehaviour
 			photoCount++;
 		}
 
-		if (photoCount == 12)
+		if (photoCount == Profile.MAX_PHOTO_COUNT)
 			return;
 
 		if (GlobalMgr.instance.m_myInfo.m_no != profile.m_no)

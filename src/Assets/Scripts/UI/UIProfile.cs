@@ -85,7 +85,7 @@ public class UIProfile : UIPopup
 
 		if (m_bMine)
 		{
-			for (int i=0;i<12;i++)
+			for (int i=0;i<Profile.MAX_PHOTO_COUNT;i++)
 			{			
 				if (m_profile.m_representPhotoSeq >= 0)
 					m_global.m_myInfo.m_photo = m_profile.m_profilephoto[m_profile.m_representPhotoSeq];
