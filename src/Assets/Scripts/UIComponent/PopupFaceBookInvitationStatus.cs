@@ -5,11 +5,11 @@ using System.Collections.Generic;
 public class FaceBookInviteAchievement
 {
 	public static readonly int[] ACHIEVE_STANDARD = {5, 10, 20, 30, 50};
-	public const int MAX_ACHIEVEMEXT = 5;
+	public const int MAX_ACHIEVEMENT = 5;
 	
 	public static int CheckAchieveCount(int count)
 	{
-		for(int i = (MAX_ACHIEVEMEXT - 1); i >= 0; i--)
+		for(int i = (MAX_ACHIEVEMENT - 1); i >= 0; i--)
 		{
 			if(ACHIEVE_STANDARD[i] <= count)
 			{
@@ -25,13 +25,13 @@ public class PopupFaceBookInvitationStatus : UIPopup
 	public GameObject m_goPopup;
 	public UIButton m_btnX;
 	public SpriteText m_txtCount;
-	public PackedSprite[] m_stamp = new PackedSprite[FaceBookInviteAchievement.MAX_ACHIEVEMEXT]; 
+	public PackedSprite[] m_stamp = new PackedSprite[FaceBookInviteAchievement.MAX_ACHIEVEMENT]; 
 	
 	GlobalMgr 	m_global;
 	ClientMgr 	m_client;
 	
 	int			m_achieveCount;
-	bool		m_bNeedbShowSmsPopup;
+	bool		m_bNeedShowSmsPopup;
 	
 	public void ShowPopup_Invitation(Transform transParent, float zPos, bool bShowSmsPopup)
 	{
@@ -40,7 +40,7 @@ public class PopupFaceBookInvitationStatus : UIPopup
 
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_POPUP_OPEN);
 		
-		m_bNeedbShowSmsPopup = bShowSmsPopup;
+		m_bNeedShowSmsPopup = bShowSmsPopup;
 		
 		transform.position = new Vector3(0f, 0f, transParent.position.z + zPos);
 		m_global.AddPopup(this);
@@ -49,7 +49,7 @@ public class PopupFaceBookInvitationStatus : UIPopup
 		
 		m_txtCount.Text = m_global.m_myCharInfo.m_FaceBookInviteTotalCount.ToString();
 		m_achieveCount = FaceBookInviteAchievement.CheckAchieveCount( m_global.m_myCharInfo.m_FaceBookInviteTotalCount );
-		for(int i=0; i<FaceBookInviteAchievement.MAX_ACHIEVEMEXT; ++i)
+		for(int i=0; i<FaceBookInviteAchievement.MAX_ACHIEVEMENT; ++i)
 		{
 			m_stamp[i].Hide(true);
 		}
@@ -87,7 +87,7 @@ public class PopupFaceBookInvitationStatus : UIPopup
 		m_goPopup.animation.Play("PopupDisappearVertical");
 		yield return new WaitForSeconds(0.5f);
 		
-		if(m_bNeedbShowSmsPopup)
+		if(m_bNeedShowSmsPopup)
 		{
 			Tools.ShowPopupSmsInvitation(transform, 0.0f);
 		}

@@ -6,12 +6,12 @@ using System.Collections.Generic;
 public class SMSInviteAchievement
 {
 	public static readonly int[] ACHIEVE_STANDARD = {5, 10, 20, 30, 50};
-	public const int MAX_ACHIEVEMEXT = 5;
+	public const int MAX_ACHIEVEMENT = 5;
 
 	
 	public static int CheckAchieveCount(int count)
 	{
-		for(int i = (MAX_ACHIEVEMEXT - 1); i >= 0; i--)
+		for(int i = (MAX_ACHIEVEMENT - 1); i >= 0; i--)
 		{
 			if(ACHIEVE_STANDARD[i] <= count)
 			{
@@ -27,13 +27,13 @@ public class PopupSMSInvitationStatus : UIPopup
 	public GameObject m_goPopup;
 	public UIButton m_btnX;
 	public SpriteText m_txtCount;
-	public PackedSprite[] m_stamp = new PackedSprite[SMSInviteAchievement.MAX_ACHIEVEMEXT]; 
+	public PackedSprite[] m_stamp = new PackedSprite[SMSInviteAchievement.MAX_ACHIEVEMENT]; 
 	
 	GlobalMgr 	m_global;
 	ClientMgr 	m_client;
 	
 	int			m_achieveCount;
-	bool		m_bNeedbShowSmsPopup;
+	bool		m_bNeedShowSmsPopup;
 	
 	public void ShowPopup(Transform transParent, float zPos, bool bShowSmsPopup)
 	{
@@ -42,7 +42,7 @@ public class PopupSMSInvitationStatus : UIPopup
 
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_POPUP_OPEN);
 		
-		m_bNeedbShowSmsPopup = bShowSmsPopup;
+		m_bNeedShowSmsPopup = bShowSmsPopup;
 		
 		transform.position = new Vector3(0f, 0f, transParent.position.z + zPos);
 		m_global.AddPopup(this);
@@ -51,7 +51,7 @@ public class PopupSMSInvitationStatus : UIPopup
 		
 		m_txtCount.Text = m_global.m_myCharInfo.m_FriendsTotalCount.ToString();
 		m_achieveCount = SMSInviteAchievement.CheckAchieveCount( m_global.m_myCharInfo.m_smsInviteCount );
-		for(int i=0; i<SMSInviteAchievement.MAX_ACHIEVEMEXT; ++i)
+		for(int i=0; i<SMSInviteAchievement.MAX_ACHIEVEMENT; ++i)
 		{
 			m_stamp[i].Hide(true);
 		}
@@ -89,7 +89,7 @@ public class PopupSMSInvitationStatus : UIPopup
 		m_goPopup.animation.Play("PopupDisappearVertical");
 		yield return new WaitForSeconds(0.5f);
 		
-		if(m_bNeedbShowSmsPopup)
+		if(m_bNeedShowSmsPopup)
 		{
 			Tools.ShowPopupSmsInvitation(transform, 0.0f);
 		}
