@@ -79,8 +79,7 @@ public class UIFriendListMgr : MonoBehaviour {
 		int friendCount = list.GetCount();
 		bool	bLastPage = false;
 		int startIndex = m_curPage * maxPageCount;
-		int count = (m_curPage+1) * maxPageCount;
-		int endIndex = count;
+		int endIndex = (m_curPage+1) * maxPageCount;
 		if( endIndex >= friendCount )
 		{
 			bLastPage = true;

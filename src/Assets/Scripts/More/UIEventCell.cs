@@ -66,10 +66,10 @@ public class UIEventCell : MonoBehaviour
 			yield break;
 		}
 
-		m_bgSize.Set((float)tex.width, (float)tex.height);
+		m_bgSize.Set(tex.width, tex.height);
 		m_item.SetSize(tex.width * 0.01f, tex.height * 0.01f);
 		m_bg.SetTexture(tex);
-		m_bg.Setup(tex.width * 0.01f, tex.height * 0.01f, new Vector2(0, (float)(tex.height - 1)), m_bgSize);
+		m_bg.Setup(tex.width * 0.01f, tex.height * 0.01f, new Vector2(0, tex.height - 1), m_bgSize);
 		m_list.AddItem(m_item);
 	}
 

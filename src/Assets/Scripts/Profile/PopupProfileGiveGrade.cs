@@ -60,7 +60,7 @@ public class PopupProfileGiveGrade : UIPopup
 	
 	void SetGrade(int grade)
 	{
-		float gg = (float)grade * 0.1f;
+		float gg = grade * 0.1f;
 		m_gradeStar.TruncateRight(gg);
 		
 		// draw number
@@ -74,8 +74,7 @@ public class PopupProfileGiveGrade : UIPopup
 	
 	public int GetGridGrade(float val)
 	{
-		int gg = Mathf.RoundToInt(val * 10f);
-		return gg;
+		return Mathf.RoundToInt(val * 10f);
 	}
 	
 	public void OnGiveGrade()

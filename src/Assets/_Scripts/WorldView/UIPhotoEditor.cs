@@ -82,7 +82,7 @@ public class UIPhotoEditor : UIPopup {
 		pic.ReadPixels(m_picRect, 0, 0, true);
 		pic.Apply();
 		
-		Texture2D resizedTex = Tools.ScaleTexture((Texture2D)pic, width, height);
+		Texture2D resizedTex = Tools.ScaleTexture(pic, width, height);
 
 		yield return new WaitForEndOfFrame();
 
