@@ -51,7 +51,7 @@ public class UIFriendListMgr : MonoBehaviour {
 			StartCoroutine( coSetList() );
 			return;
 		}
-		if( strError == (-1042).ToString() )
+		if( strError == ErrorMsg.SERVER_FULL.ToString() )
 		{
 			m_noData.Hide(true);
 			m_noData_txt.Hide(true);
@@ -79,8 +79,7 @@ public class UIFriendListMgr : MonoBehaviour {
 		int friendCount = list.GetCount();
 		bool	bLastPage = false;
 		int startIndex = m_curPage * maxPageCount;
-		int count = (m_curPage+1) * maxPageCount;
-		int endIndex = count;
+		int endIndex = (m_curPage+1) * maxPageCount;
 		if( endIndex >= friendCount )
 		{
 			bLastPage = true;

@@ -60,7 +60,7 @@ public class PopupProfileGiveGrade : UIPopup
 	
 	void SetGrade(int grade)
 	{
-		float gg = (float)grade * 0.1f;
+		float gg = grade * 0.1f;
 		m_gradeStar.TruncateRight(gg);
 		
 		// draw number
@@ -74,8 +74,7 @@ public class PopupProfileGiveGrade : UIPopup
 	
 	public int GetGridGrade(float val)
 	{
-		int gg = Mathf.RoundToInt(val * 10f);
-		return gg;
+		return Mathf.RoundToInt(val * 10f);
 	}
 	
 	public void OnGiveGrade()
@@ -88,7 +87,7 @@ public class PopupProfileGiveGrade : UIPopup
 	public void OnGiveGradeResult(bool bSuccess, string error)
 	{
 		if (bSuccess) {
-			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(2002002), null, transform, -5f);
+			Tools.ShowCommonPopupSmall(UICommonPopupSmall.POPUP_TYPE.PT_OK, Tools.GetErrorMsg(ErrorMsg.PROFILE_GIVE_GRADE_SUCCESS), null, transform, -5f);
 			m_uiProfile.RefreshAll();
 			Close();
 		}
