@@ -70,7 +70,7 @@ public class PopupMsgBox : UIPopup
 	{
 		if ( m_pref == null )
 		{
-			m_pref = (GameObject)Resources.Load("Lobby/pref/prefMsgBoxCell") as GameObject;
+			m_pref = (GameObject)Resources.Load("Lobby/pref/prefMsgBoxCell");
 		}
 		
 		m_list.ClearList(true);

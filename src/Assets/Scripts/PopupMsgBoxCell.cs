@@ -52,7 +52,7 @@ public class PopupMsgBoxCell : MonoBehaviour
 	{
 		Tools.PlayCommonSound(CommonSoundMgr.SOUND.LS_BUTTON);
 
-		GameObject prefPopupDetail = (GameObject)Resources.Load("Lobby/pref/prefPopupMsgBoxDetail") as GameObject;
+		GameObject prefPopupDetail = (GameObject)Resources.Load("Lobby/pref/prefPopupMsgBoxDetail");
 		GameObject goDetailPopup = Instantiate(prefPopupDetail) as GameObject;
 		PopupMsgBoxDetail detail = goDetailPopup.GetComponent<PopupMsgBoxDetail>();
 		detail.Show(m_msg, m_parent, transform, -3f);

@@ -250,7 +250,7 @@ public class UIGameModeVIP : UIGameMode
 	private IEnumerator coClose()
 	{
 		m_global.PopPopup();
-		m_setting.m_lastSelectedMode = (int)GameInfo.GAME_MODE.GM_NULL;
+		m_setting.m_lastSelectedMode = GameInfo.GAME_MODE.GM_NULL;
 		m_setting.Save();
 
 		animation.Play("Disappear4Way");

@@ -91,7 +91,7 @@ public class BlockMgr : MonoBehaviour
 		for(int i = 0 ; i < cnt ; i++)
 		{
 			Position pos = m_selectedList.GetAt(i);
-			gapTime = 0.005f * (float)i;
+			gapTime = 0.005f * i;
 			m_blockObj[pos.m_x, pos.m_y].Break(m_pool, gapTime, false);
 		}
 
@@ -182,7 +182,7 @@ public class BlockMgr : MonoBehaviour
 
 				short setY = (short)(9 - remainCnt[i] + j);
 
-				BlockObj add = (BlockObj)m_pool.Pop();
+				BlockObj add = m_pool.Pop();
 				add.Init(this);
 				add.Set(i, setY, nRandType);
 
@@ -406,7 +406,7 @@ public class BlockMgr : MonoBehaviour
 				if(-1 == nRandType)
 					return;
 
-				BlockObj add = (BlockObj)m_pool.Pop();
+				BlockObj add = m_pool.Pop();
 				add.Init(this);
 				add.Set(j, i, nRandType);
 
@@ -425,7 +425,7 @@ public class BlockMgr : MonoBehaviour
 			random = 0f;
 			for(short j = 0 ; j < 9 ; j++)
 			{
-				random += (float)UnityEngine.Random.Range(0, 1000) * 0.0001f;
+				random += UnityEngine.Random.Range(0, 1000) * 0.0001f;
 				m_blockObj[i, j].Move(BlockPosition.GetBlockStartPosition(i),
 					BlockPosition.GetBlockPosition(i, j),
 					startTime + (0.1f * j),

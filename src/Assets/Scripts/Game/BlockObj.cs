@@ -121,8 +121,8 @@ public class BlockObj : Block
 
 	public void ShowBomb()
 	{
-		m_sprite.PlayAnim(BLOCK_BG_IMAGE_SEQ, (int)m_type);
-		m_spriteAnimal.PlayAnim(0, (int)m_type);
+		m_sprite.PlayAnim(BLOCK_BG_IMAGE_SEQ, m_type);
+		m_spriteAnimal.PlayAnim(0, m_type);
 		m_spriteBomb.Hide(false);
 		m_spriteAnimal.Hide(false);
 

@@ -77,7 +77,7 @@ public class LoadingMgr : MonoBehaviour
 		}
 		else
 		{
-			int imgSeq = Random.Range(0, MAX_IMG_COUNT[(int)m_global.m_myInfo.m_gender]);
+			int imgSeq = Random.Range(0, MAX_IMG_COUNT[m_global.m_myInfo.m_gender]);
 
 			string strImg = "Game/tex/loading/" + imgSeq;
 			Texture2D tex = (Texture2D) Resources.Load(strImg);

@@ -31,7 +31,7 @@ public class UIJudge : MonoBehaviour
 	void Start ()
 	{
 		m_sprite	= GetComponent<PackedSprite>();
-		m_trans = (Transform)transform;
+		m_trans = transform;
 		
 		gameObject.SetActive(false);
 	}
@@ -53,7 +53,7 @@ public class UIJudge : MonoBehaviour
 	public void ShowJudge(int judge)
 	{
 		m_showJudge = judge;
-		m_sprite.PlayAnim((int)m_showJudge);
+		m_sprite.PlayAnim(m_showJudge);
 
 		gameObject.SetActive(true);
 		m_aniState = ANI_STATE.ANI_STEP_1;
