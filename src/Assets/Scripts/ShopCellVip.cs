@@ -57,7 +57,7 @@ public class ShopCellVip : MonoBehaviour
 			elementItem = m_item.m_packageElements.m_data[i];
 			switch(elementItem.m_shopType)
 			{
-				case(1):
+				case(ItemShopInfo.SHOP_GROUP_ITEM):
 					switch(elementItem.m_gameItemGroup)
 					{
 						case(0):
@@ -72,10 +72,10 @@ public class ShopCellVip : MonoBehaviour
 					}
 					
 					break;
-				case(4):
+				case(ItemShopInfo.SHOP_GROUP_LIFE):
 					elementCount = elementItem.m_count * elementItem.m_packageCount ;
 					break;
-				case(5):
+				case(ItemShopInfo.SHOP_GROUP_VIP):
 					switch(elementItem.m_gameItemGroup)
 					{
 					case(10):

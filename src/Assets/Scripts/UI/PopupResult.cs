@@ -441,7 +441,7 @@ public class PopupResult : UIPopup
 		{
 		case UICommonPopupSmall.POPUP_ANSWER_TYPE.PAT_YES:
 			// VIP 상점 광고 이동
-			Tools.ShowShopPopup(5, transform, -5f, null);
+			Tools.ShowShopPopup(UIShop.SHOP_TYPE.ST_VIP, transform, -5f, null);
 			break;
 		}
 	}

@@ -88,7 +88,7 @@ public class PopupUseItem : MonoBehaviour
 	{
 		if(m_remainBlock > m_myCharInfo.m_itemAsset.ITEM[0].m_count)
 		{
-			ItemInfo item = m_global.m_itemShopInfo.GetItem(1, 0);
+			ItemInfo item = m_global.m_itemShopInfo.GetItem(ItemShopInfo.SHOP_GROUP_ITEM, 0);
 			m_needCoin = (int)((m_remainBlock - m_myCharInfo.m_itemAsset.ITEM[0].m_count) * item.m_unitPrice * MULTI_RATE);
 			m_useItem = m_myCharInfo.m_itemAsset.ITEM[0].m_count;
 			m_useCoin = m_needCoin;
@@ -177,7 +177,7 @@ public class PopupUseItem : MonoBehaviour
 			{
 			case "-2011501":
 				// show shop
-				PopupShop shop = Tools.ShowShopPopup(3, transform, -10f, new PopupShop.delReturn(OnShopClosed));
+				PopupShop shop = Tools.ShowShopPopup(UIShop.SHOP_TYPE.ST_GOLD, transform, -10f, new PopupShop.delReturn(OnShopClosed));
 				break;
 			}
 			break;
