@@ -417,7 +417,7 @@ public class BlockMgr : MonoBehaviour
 		}
 	}
 
-	public void DoFirstArrage(float startTime, float duringTime)
+	public void DoFirstArrange(float startTime, float duringTime)
 	{
 		float random = 0f;
 		for(short i = 0 ; i < 7 ; i++)

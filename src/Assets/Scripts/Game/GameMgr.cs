@@ -435,7 +435,7 @@ public class GameMgr : UIPopup
 	private bool FirstArrange()
 	{
 		Tools.PlayGameSound(GameSoundMgr.SOUND.LS_START_ARRANGE);
-		m_blockMgr.DoFirstArrage(m_gameTimer.GetCurTime(), 0.25f);
+		m_blockMgr.DoFirstArrange(m_gameTimer.GetCurTime(), 0.25f);
 		m_waitTimer.StartTimer(BLOCK_ARRANGE_TIME);
 
 		m_uiReady.StartAni(m_curTime + 1.0f);

@@ -8,7 +8,7 @@ public class UICombo : MonoBehaviour
 	private const int MAX_CIPHER = 2;				/// 최대 자리수
 	private const int MAX_COMBO_LEVEL = 3;			/// 최대 콤보 레벨
 	private const float COMBO_SHOW_TIME = 1.6f;		/// 콤보 보이는 시간
-	private const float MOVR_Y_GAP = 1f;
+	private const float MOVE_Y_GAP = 1f;
 	
 	private float m_curTime;
 	private float m_closeTime;
@@ -90,7 +90,7 @@ public class UICombo : MonoBehaviour
 		
 		// set start position
 		m_posStart.Set(pos.x, pos.y + 0.39f, 0f);
-		m_posEnd.Set(pos.x, pos.y + 0.39f + MOVR_Y_GAP, 0f);
+		m_posEnd.Set(pos.x, pos.y + 0.39f + MOVE_Y_GAP, 0f);
 		
 		m_trans.localPosition = m_posStart;
 	}

@@ -7,14 +7,14 @@ public class MarbleGameMgr : MonoBehaviour
 	public UIButton m_btnRelease;
 	public Marble m_marble;
 
-	ObstacleMgr m_objtacleMgr = new ObstacleMgr();
+	ObstacleMgr m_obstacleMgr = new ObstacleMgr();
 	
 	// Use this for initialization
 	void Start ()
 	{
 		InitUI();
 		
-		m_objtacleMgr.Init(m_transObstacle);
+		m_obstacleMgr.Init(m_transObstacle);
 		
 		m_holder.Init();
 		m_holder.StartMove(Time.time);
@@ -39,6 +39,6 @@ public class MarbleGameMgr : MonoBehaviour
 	
 	public Obstacle GetObstacle(string name)
 	{
-		return m_objtacleMgr.GetObstacle(name);
+		return m_obstacleMgr.GetObstacle(name);
 	}
 }
