@@ -16,14 +16,14 @@ public class BlockObjPool  {
 		tempParent.transform.position = m_posPool;
 		m_transParent = tempParent.transform;
 		
-		GameObject temp = Resources.Load("Game/pref/prefBlock") as GameObject;
+		GameObject pref = Resources.Load("Game/pref/prefBlock") as GameObject;
 
 		m_maxCount = count;
 		for(int i = 0 ; i < m_maxCount ; i++)
 		{
-			GameObject temp2 = Object.Instantiate(temp) as GameObject;
-			BlockObj temp3 = temp2.GetComponent<BlockObj>();
-			Release(temp3);
+			GameObject go = Object.Instantiate(pref) as GameObject;
+			BlockObj block = go.GetComponent<BlockObj>();
+			Release(block);
 		}
 	}
 
@@ -31,16 +31,16 @@ public class BlockObjPool  {
 	{
 		m_transParent = tranParent;
 		
-		GameObject temp = Resources.Load("Game/pref/prefBlock") as GameObject;
+		GameObject pref = Resources.Load("Game/pref/prefBlock") as GameObject;
 
 		m_maxCount = count;
 		for(int i = 0 ; i < m_maxCount ; i++)
 		{
-			GameObject temp2 = Object.Instantiate(temp) as GameObject;
-			temp2.transform.parent = tranParent;
+			GameObject go = Object.Instantiate(pref) as GameObject;
+			go.transform.parent = tranParent;
 
-			BlockObj temp3 = temp2.GetComponent<BlockObj>();
-			Release(temp3);
+			BlockObj block = go.GetComponent<BlockObj>();
+			Release(block);
 		}
 	}
 
