@@ -487,7 +487,7 @@ public class GameMgr : UIPopup
 		int numToRemove = list.GetCount();
 
 		int rawScore;
-		int judge;
+		int score;
 
 		{
 			int tempJudge;
@@ -512,10 +512,10 @@ public class GameMgr : UIPopup
 					m_uiCombo.ShowCombo(comboCount, index);
 				}
 
-				judge = (int) (rawScore * Combo.GetComboWeight(comboCount));
+				score = (int) (rawScore * Combo.GetComboWeight(comboCount));
 				
-				m_global.m_gameScoreAry.Add(judge);
-				m_global.m_gameScore += judge;
+				m_global.m_gameScoreAry.Add(score);
+				m_global.m_gameScore += score;
 			}
 			else
 			{
