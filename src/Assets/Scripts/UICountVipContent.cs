@@ -10,6 +10,5 @@ public class UICountVipContent : MonoBehaviour
 	public void Set(int val)
 	{
 		Tools.DrawSpriteNum (val, MAX_CIPHER, m_num, false);
-		int maxCipher = Tools.GetMaxCipher(val) + 1;
 	}
 }

@@ -29,7 +29,6 @@ public class JobList
 	{
 		if(m_list.Count <= 0) return;
 
-		Job worker = m_list.Dequeue();
-		worker = null;
+		m_list.Dequeue();
 	}
 }
