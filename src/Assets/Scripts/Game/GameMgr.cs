@@ -435,7 +435,7 @@ public class GameMgr : UIPopup
 	private bool FirstArrange()
 	{
 		Tools.PlayGameSound(GameSoundMgr.SOUND.LS_START_ARRANGE);
-		m_blockMgr.DoFirstArrage(m_gameTimer.GetCurTime(), 0.25f);
+		m_blockMgr.DoFirstArrange(m_gameTimer.GetCurTime(), 0.25f);
 		m_waitTimer.StartTimer(BLOCK_ARRANGE_TIME);
 
 		m_uiReady.StartAni(m_curTime + 1.0f);
@@ -487,7 +487,7 @@ public class GameMgr : UIPopup
 		int numToRemove = list.GetCount();
 
 		int rawScore;
-		int judge;
+		int score;
 
 		{
 			int tempJudge;
@@ -512,10 +512,10 @@ public class GameMgr : UIPopup
 					m_uiCombo.ShowCombo(comboCount, index);
 				}
 
-				judge = (int) (rawScore * Combo.GetComboWeight(comboCount));
+				score = (int) (rawScore * Combo.GetComboWeight(comboCount));
 				
-				m_global.m_gameScoreAry.Add(judge);
-				m_global.m_gameScore += judge;
+				m_global.m_gameScoreAry.Add(score);
+				m_global.m_gameScore += score;
 			}
 			else
 			{
