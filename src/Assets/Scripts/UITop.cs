@@ -84,7 +84,7 @@ public class UITop : MonoBehaviour {
 	void Start () 
 	{
 		m_myInfo = GlobalMgr.instance.m_myInfo;
-		m_myCharInfo = GlobalMgr.instance.m_myCharInfo;;
+		m_myCharInfo = GlobalMgr.instance.m_myCharInfo;
 		Init();
 		UpdateInfo();
 	}

@@ -53,8 +53,6 @@ public class GUISkinManager : MonoBehaviour
 	void Start()
 	{
 		transform.position = new Vector3( 0f, 0f, -1000f );
-
-		transform.position = new Vector3( 0f, 0f, -1000f );
 	}
 	
 	//--------------------------------------------------

@@ -67,8 +67,6 @@ public class BlockMgr : MonoBehaviour
 
 		m_gameMgr.BreakBlock(m_selectedList, 0.2f, false, null, 1.2f);
 
-		fReturnTime *= 1f;
-
 		return fReturnTime;
 	}
 

@@ -45,7 +45,7 @@ public class GameTimer
 		float curTime = Time.time;
 
 		m_startTime = curTime;
-		m_endTime = curTime + elapseTime;;
+		m_endTime = curTime + elapseTime;
 		m_pausedGap = 0.0f;
 
 		m_isStarted = true;

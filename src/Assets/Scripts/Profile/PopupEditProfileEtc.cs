@@ -41,7 +41,6 @@ public class PopupEditProfileEtc : UIPopup {
 		GUI.skin = m_guiSkin;
 		
 		// input field를 그리자
-		Event e = Event.current;
 
 		GUI.SetNextControlName("inputField");
 		m_inputString = GUI.TextArea(m_rcTextArea, m_inputString, MAX_LEN);

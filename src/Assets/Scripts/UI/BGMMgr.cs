@@ -82,7 +82,7 @@ public class BGMMgr : MonoBehaviour
 	{
 		if (m_setting.m_BGM == 1)
 		{
-			SetMode(mode);;
+			SetMode(mode);
 			
 			if (!audio.isPlaying)
 				audio.Play();
